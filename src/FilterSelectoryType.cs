@@ -1,0 +1,7 @@
+public enum FilterSelectoryType 
+{
+    /// <summary>
+    /// The zero value is Pins, so an unset selector field means Pins.
+    /// </summary>
+    Pins, Toggles
+}

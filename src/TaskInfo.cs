@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no checks, so nothing here keeps ids unique or descriptions non-null.
+/// </summary>
+public class TaskInfo
+{
+    [SerializeField]
+    public int id;
+    [SerializeField]
+    public string description;
+}

@@ -1,0 +1,15 @@
+using ActivityItem;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class TrueFalseSet : InfoAny
+{
+    public string stemText;
+    public Sprite stemImage;
+    /// <summary>
+    /// Starts as an empty list, not null, for sets built in code.
+    /// </summary>
+    public List<TrueFalseItem.Info> items = new List<TrueFalseItem.Info>();
+}
