@@ -118,9 +118,9 @@ public class BombDefuseItem : ActivityItem {
 
 	StemType CheckMatchType(string txt, Sprite sprite)
 	{
-		// A sprite with text counts as Combined, which UpdateStem does not handle, so neither stem
+		// A sprite with text counts as Both, which UpdateStem does not handle, so neither stem
 		// is initialised.
-		return sprite == null ? StemType.Text : string.IsNullOrEmpty (txt) ? StemType.Image : StemType.Combined;
+		return sprite == null ? StemType.Text : string.IsNullOrEmpty (txt) ? StemType.Image : StemType.Both;
 	}
 
 	public void MatchWithItem(BombDefuseItem bombDefuseItem)

@@ -1,7 +1,6 @@
 using System;
 using Zenject;
 using TMPro;
-using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

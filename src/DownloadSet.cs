@@ -1,4 +1,3 @@
-using DialogueSystem;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using Zenject;
-using UniRx;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;

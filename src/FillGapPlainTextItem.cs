@@ -1,5 +1,4 @@
 using Zenject;
-using UniRx;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;

@@ -106,10 +106,10 @@ public class MatchingItem : ActivityItem
     private StemType CheckMatchType(Info info)
     {
         // A null sprite gives Text even when the text is empty. A sprite with non-empty text gives
-        // ImageWithText.
+        // Both.
         return (info.sprite == null) ? StemType.Text : 
                (string.IsNullOrEmpty(info.text)) ? StemType.Image : 
-               StemType.ImageWithText;
+               StemType.Both;
     }
 
     public void MatchWithItem(MatchingItem matchingItem)

@@ -4,8 +4,6 @@ using Zenject;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UniRx;
-using DG.Tweening;
 using TMPro;
 
 /// <summary>

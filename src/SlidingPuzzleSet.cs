@@ -1,4 +1,4 @@
-using ActivityItem;
+using static ActivityItem;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -5,8 +5,6 @@ using Zenject;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UniRx;
-using DG.Tweening;
 
 /// <summary>
 /// Image choice task that grades the toggled items against the items flagged correct, then

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds no checks, so nothing here keeps ids unique or descriptions non-null.
 /// </summary>
-public class TaskInfo
+public class Info
 {
     [SerializeField]
     public int id;
