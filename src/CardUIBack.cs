@@ -17,9 +17,7 @@ public class CardUIBack : CardUI
 
         UpdateSprite(illustrationFrame, cardData.commonParts.illustrationFrame != null ? cardData.commonParts.illustrationFrame : cardSet.commonParts.illustrationFrame);
         UpdateSprite(backgroundBack, SpriteOrDefault(cardData.categoryParts.backgroundBack, categoryParts.backgroundBack));
-        // The fallback here uses categorySet, a field that this class never assigns, while the
-        // other fallbacks use categoryParts.
-        UpdateSprite(textPanel, SpriteOrDefault(cardData.categoryParts.backTextPanel, categorySet.categoryParts.backTextPanel));
+        UpdateSprite(textPanel, SpriteOrDefault(cardData.categoryParts.backTextPanel, categoryParts.backTextPanel));
 
         UpdateTextColor(backTxt, cardData.overrideTextColors ? cardData.categoryParts.backTextColor : categoryParts.backTextColor); 
 

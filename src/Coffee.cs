@@ -14,7 +14,7 @@ public class Coffee : EasterEgg
     /// </summary>
     private int _state = 1;
 
-    public string SpecialCardName { get { return _settings.SpecialCardName; } }
+    public override string SpecialCardName { get { return _settings.SpecialCardName; } }
 
     [System.Serializable]
     public class Settings

@@ -235,4 +235,9 @@ public class Collection
         // matches.
         return _cards.FirstOrDefault(c => c.CollectorsNumber == cardIndex);
     }
+
+    public Card ReturnCardByName(string cardName)
+    {
+        return _cards.FirstOrDefault(c => c.cardData.titleTxt == cardName);
+    }
 }

@@ -15,6 +15,11 @@ public class EasterEgg : MonoBehaviour
     /// </summary>
     protected bool interactable;
 
+    /// <summary>
+    /// The title of the card this object collects.
+    /// </summary>
+    public virtual string SpecialCardName { get { return null; } }
+
     protected void Construct()
     {
         _animator = GetComponent<Animator>();

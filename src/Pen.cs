@@ -9,7 +9,7 @@ public class Pen : EasterEgg
 {
     private Settings _settings;
     private int _timesClicked = 0;
-    public string SpecialCardName { get { return _settings.SpecialCardName; } }
+    public override string SpecialCardName { get { return _settings.SpecialCardName; } }
 
     [System.Serializable]
     public class Settings

@@ -9,7 +9,7 @@ public class Plant : EasterEgg
 {
     private Settings _settings;
     private float _clickStarted;
-    public string SpecialCardName { get { return _settings.SpecialCardName; } }
+    public override string SpecialCardName { get { return _settings.SpecialCardName; } }
 
     [System.Serializable]
     public class Settings
@@ -58,9 +58,10 @@ public class Plant : EasterEgg
 
     private void OnMouseUp()
     {
-        // The press is released here, but _clickStarted is not reset.
+        // The press is released here, so a short click collects nothing.
         _animator.SetBool("Plant", false);
         _audioSource.Stop();
+        _clickStarted = 0;
 
     }
 

@@ -36,7 +36,10 @@ public class SceneStateManager : ITickable, IFixedTickable, IInitializable
         SceneStateScenario scenario,
         ScenarioManager scenarioManager,
         Collection albumcollection,
-        Bobo bobo)
+        Bobo bobo,
+        Pen pen,
+        Plant plant,
+        Coffee coffee)
     {
         // The order must match the integer values of SceneStates, because ChangeState indexes this
         // list with (int)value.
@@ -52,6 +55,7 @@ public class SceneStateManager : ITickable, IFixedTickable, IInitializable
         this.scenarioManager = scenarioManager;
         this.albumcollection = albumcollection;
         this.bobo = bobo;
+        easterEggs.AddRange(new EasterEgg[] { pen, plant, coffee });
     }
 
     public void Initialize()
@@ -210,11 +214,13 @@ public class SceneStateManager : ITickable, IFixedTickable, IInitializable
     }
 
     /// <summary>
-    /// Bobo and every easter egg are always switched together.
+    /// Bobo and every easter egg are always switched together. Each egg gets its special card
+    /// from the current collection, which is rebuilt when the collected cards are cleared.
     /// </summary>
     public void SetEasterEggsInteraction(bool enable)
     {
         bobo.SetInteraction(enable);
         easterEggs.ForEach(e => e.SetInteraction(enable));
+        if (enable) easterEggs.ForEach(e => e.SetCard(albumcollection.ReturnCardByName(e.SpecialCardName)));
     }
 }
