@@ -51,8 +51,10 @@ public class ConversationManager : MonoBehaviour
     public void SetConversationTrigger(string conversationDescription)
     {
         // Throws if no conversation has this description, since Title is read on the lookup
-        // result; callers are expected to check HasConversation first.
+        // result; callers are expected to check HasConversation first. The conversation starts
+        // at once.
         conversationTrigger.conversation = ReturnConversationTitleByDescription(conversationDescription).Title;
+        conversationTrigger.OnUse();
     }
 
     #endregion

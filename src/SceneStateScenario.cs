@@ -44,6 +44,7 @@ public class SceneStateScenario : SceneStateAny
         _menuImage = menuImage;
         _blurImage = blurImage;
         _scenarioMenu = scenarioMenu.gameObject;
+        settingsMenu = scenarioMenu;
         _scenarioText = scenariotext;
         _hoverParticles = hoverParticles.gameObject;
         _unlockedParticles = unlockedParticles.gameObject;
@@ -127,12 +128,16 @@ public class SceneStateScenario : SceneStateAny
         }
     }
     /// <summary>
-    /// Only acts while a panel is open. Closing the feedback panel is the way back to the card
-    /// after a failed attempt.
+    /// Closes the scenario's settings menu while it is open; otherwise only acts while a panel is
+    /// open. Closing the feedback panel is the way back to the card after a failed attempt.
     /// </summary>
     public override void CloseButtonClicked()
     {
-        if (menuManager.activePanel != null)
+        if (settingsMenu.gameObject.activeSelf)
+        {
+            CloseSettingsMenu();
+        }
+        else if (menuManager.activePanel != null)
         {
             menuManager.CloseActivePanel();
             ToCardState(_card);

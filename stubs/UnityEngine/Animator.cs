@@ -1,0 +1,42 @@
+// Stand-in for UnityEngine's Animator and AnimationClip: a trigger or bool plays the clip of that name over simulated
+// time; at its end the clip's end pose is applied and its events are sent as messages. AddClip is non-Unity.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine;
+
+public sealed class AnimationClip : Object
+{
+    public float length;
+    public Vector3? localEulerAngles, localPosition;
+    public List<string> events = new List<string>();
+}
+
+public sealed class Animator : Behaviour
+{
+    List<KeyValuePair<string, AnimationClip>> clips = new List<KeyValuePair<string, AnimationClip>>();
+    [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+    [System.NonSerialized] int playing;
+    public string currentClip { get; private set; }
+
+    public void AddClip(string triggerOrBoolName, AnimationClip clip) => clips.Add(new KeyValuePair<string, AnimationClip>(triggerOrBoolName, clip));
+    public void SetTrigger(string name) => Play(name);
+    public void SetBool(string name, bool value) { bools[name] = value; if (value) Play(name); }
+    public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+
+    void Play(string name)
+    {
+        var clip = clips.FirstOrDefault(c => c.Key == name).Value;
+        if (clip == null || !isActiveAndEnabled) return;
+        int id = ++playing;
+        currentClip = name;
+        Engine.AddTimer(this, clip.length, () =>
+        {
+            if (id != playing || !isActiveAndEnabled) return;
+            currentClip = null;
+            if (clip.localEulerAngles.HasValue) transform.localEulerAngles = clip.localEulerAngles.Value;
+            if (clip.localPosition.HasValue) transform.localPosition = clip.localPosition.Value;
+            foreach (var e in clip.events) SendMessage(e);
+        });
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for UnityEngine's coroutine types: Coroutine and the yield instructions, resumed by Engine.Step.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public class YieldInstruction { }
+
+public sealed class Coroutine : YieldInstruction
+{
+    internal readonly MonoBehaviour owner;
+    internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+    internal object wait;
+    internal float until;
+    internal int frame;
+    internal bool done;
+    internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
+}
+
+public sealed class WaitForSeconds : YieldInstruction
+{
+    internal readonly float seconds;
+    public WaitForSeconds(float seconds) { this.seconds = seconds; }
+}
+
+public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+public abstract class CustomYieldInstruction : IEnumerator
+{
+    public abstract bool keepWaiting { get; }
+    public object Current => null;
+    public bool MoveNext() => keepWaiting;
+    public void Reset() { }
+}
+
+public sealed class WaitUntil : CustomYieldInstruction
+{
+    readonly Func<bool> predicate;
+    public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
+    public override bool keepWaiting => !predicate();
+}
+
+public class AsyncOperation : YieldInstruction
+{
+    public bool isDone { get; internal set; }
+    public float progress => isDone ? 1 : 0;
+    public bool allowSceneActivation { get; set; } = true;
+    public event Action<AsyncOperation> completed;
+    internal void Finish() { isDone = true; completed?.Invoke(this); }
+}

@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine's Camera, Material and renderers (plain state; a renderer's material is its own copy).
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public sealed class Camera : Behaviour
+{
+    public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
+}
+
+public class Material : Object
+{
+    [System.NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+    Material() { }
+    public Material(Material source) { name = source.name + " (Instance)"; foreach (var p in source.floats) floats[p.Key] = p.Value; }
+    public void SetFloat(string name, float value) => floats[name] = value;
+    public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
+}
+
+public class Renderer : Component
+{
+    Material mat;
+    bool own;
+    public bool enabled { get; set; } = true;
+    public Material sharedMaterial { get => mat; set { mat = value; own = false; } }
+    public Material material
+    {
+        get { if (mat != null && !own) { mat = new Material(mat); own = true; } return mat; }
+        set => sharedMaterial = value;
+    }
+}
+
+public sealed class MeshRenderer : Renderer { }
+
+public sealed class SpriteRenderer : Renderer
+{
+    public Sprite sprite { get; set; }
+    public Color color { get; set; } = Color.white;
+}
+
+public sealed class LineRenderer : Renderer
+{
+    Vector3[] positions = new Vector3[0];
+    public int positionCount => positions.Length;
+    public void SetPositions(Vector3[] positions) => this.positions = (Vector3[])positions.Clone();
+    public Vector3 GetPosition(int index) => positions[index];
+}
