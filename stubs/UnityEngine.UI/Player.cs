@@ -19,14 +19,9 @@ namespace UnityEngine
     {
         class Refusal : Exception { public Refusal(string m) : base(m) { } }
 
-        static readonly Dictionary<string, (int min, int max, string syntax)> commands = new Dictionary<string, (int, int, string)>
-        {
-            ["click"] = (1, 1, "click NAME[#N]"), ["press"] = (1, 1, "press NAME[#N]"), ["release"] = (1, 1, "release NAME[#N]"),
-            ["enter"] = (1, 1, "enter NAME[#N]"), ["exit"] = (1, 1, "exit NAME[#N]"), ["drag"] = (2, 2, "drag FROM TO"),
-            ["type"] = (1, 2, "type NAME TEXT"), ["key"] = (1, 1, "key KEY"), ["slide"] = (2, 2, "slide NAME VALUE"),
-            ["select"] = (2, 2, "select NAME INDEX"), ["wait"] = (1, 1, "wait SECONDS"), ["show"] = (0, 1, "show [NAME]"),
-            ["quit"] = (0, 0, "quit"),
-        };
+        // Each command's syntax; its words after the first are its arguments.
+        static readonly string[] syntax = { "click NAME[#N]", "press NAME[#N]", "release NAME[#N]", "enter NAME[#N]", "exit NAME[#N]",
+            "drag FROM TO", "type NAME TEXT", "key KEY", "slide NAME VALUE", "select NAME INDEX", "wait SECONDS", "show [NAME]", "quit" };
         static GameObject held;
 
         // Runs commands until the input ends or the game (or `quit`) asks the player to stop.
@@ -47,9 +42,10 @@ namespace UnityEngine
             if (line.Length == 0 || line[0] == '#') return "";
             var w = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
             var cmd = w[0].ToLowerInvariant();
-            if (!commands.TryGetValue(cmd, out var c)) return $"unknown command {w[0]} (commands: {string.Join(", ", commands.Keys)})";
-            if (w.Length - 1 < c.min || w.Length - 1 > c.max || (cmd != "type" && w.Length > 2 && w[2].Any(char.IsWhiteSpace)))
-                return "usage: " + c.syntax;
+            var use = syntax.FirstOrDefault(x => x.Split(' ')[0] == cmd);
+            if (use == null) return $"unknown command {w[0]} (commands: {string.Join(", ", syntax.Select(x => x.Split(' ')[0]))})";
+            int n = w.Length - 1, max = use.Count(c => c == ' '), min = cmd == "show" ? 0 : cmd == "type" ? 1 : max;
+            if (n < min || n > max || (cmd != "type" && n == 2 && w[2].Any(char.IsWhiteSpace))) return "usage: " + use;
             string a = w.Length > 1 ? w[1] : null, b = w.Length > 2 ? w[2] : "";
             try
             {
@@ -79,7 +75,7 @@ namespace UnityEngine
                 case "slide":
                     var s = Get<Slider>(a, "slider");
                     if (!s.IsInteractable()) throw new Refusal(a + " is disabled");
-                    float v = Number(b);
+                    float v = Number(b, true);
                     Guard(() => s.value = v);
                     return null;
                 case "select":
@@ -89,7 +85,7 @@ namespace UnityEngine
                     Guard(() => d.SelectItemIndex(i));
                     return null;
                 case "wait":
-                    float secs = Number(a);
+                    float secs = Number(a, false);
                     double passed = 0;
                     do
                     {
@@ -113,15 +109,18 @@ namespace UnityEngine
             int n = 1, at = name.LastIndexOf('#');
             string plain = at > 0 && int.TryParse(name.Substring(at + 1), out n) ? name.Substring(0, at) : name;
             if (plain == name) n = 1;
-            var g = n < 1 ? null : Engine.Walk(Engine.SceneRoots, true).Where(o => o.name == plain).Skip(n - 1).FirstOrDefault();
+            var g = n < 1 ? null : Active(Engine.SceneRoots).Where(o => o.name == plain).Skip(n - 1).FirstOrDefault();
             return g ?? throw new Refusal("no active object named " + name);
         }
+
+        static IEnumerable<GameObject> Active(IEnumerable<GameObject> gs) =>
+            gs.Where(g => g.activeSelf).SelectMany(g => new[] { g }.Concat(Active(g.transform.Cast<Transform>().Select(t => t.gameObject))));
 
         static T Get<T>(string name, string what) where T : Component =>
             Find(name).GetComponentInChildren<T>() ?? throw new Refusal($"{name} has no {what}");
 
-        static float Number(string s) =>
-            float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) && v >= 0 ? v : throw new Refusal("not a number: " + s);
+        static float Number(string s, bool signed) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float v)
+            && (signed || v >= 0) ? v : throw new Refusal("not a number: " + s);
 
         // ExecuteEvents.GetEventHandler: the first object from g up its parents with an active handler of that kind.
         static GameObject Handler<T>(GameObject g) where T : IEventSystemHandler
@@ -140,12 +139,8 @@ namespace UnityEngine
         static void Send<T>(GameObject g, Action<T> call) where T : IEventSystemHandler => Exec(Handler<T>(g), call);
 
         static bool Has(GameObject g, string message) => g.GetComponents<MonoBehaviour>().Any(c =>
-        {
-            for (var t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                if (t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null) return true;
-            return false;
-        });
-        static void Message(GameObject g, string message) => Guard(() => g.SendMessage(message, SendMessageOptions.DontRequireReceiver));
+            c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+        static void Message(GameObject g, string message) => Guard(() => g.SendMessage(message, null, SendMessageOptions.DontRequireReceiver));
 
         static void Guard(Action act)
         {
@@ -153,11 +148,13 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); }
         }
 
-        static PointerEventData Event(GameObject over)
+        // The pointer over `over`: its position, the entered object and the raycast hit.
+        static PointerEventData Over(GameObject over, PointerEventData e = null)
         {
-            var e = new PointerEventData(EventSystem.current) { position = over.transform.position, pointerEnter = over };
+            e ??= new PointerEventData(EventSystem.current);
+            Input.mousePosition = e.position = over.transform.position;
+            e.pointerEnter = over;
             e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
-            Input.mousePosition = over.transform.position;
             return e;
         }
 
@@ -170,7 +167,7 @@ namespace UnityEngine
             if (Handler<IPointerDownHandler>(g) == null && Handler<IPointerUpHandler>(g) == null && clicked == null
                 && !Has(g, "OnMouseDown") && !Has(g, "OnMouseUp"))
                 throw new Refusal($"nothing to {cmd} on {name}");
-            var e = Event(g);
+            var e = Over(g);
             if (down)
             {
                 var es = EventSystem.current;
@@ -195,7 +192,7 @@ namespace UnityEngine
             string msg = enter ? "OnMouseEnter" : "OnMouseExit";
             if ((enter ? Handler<IPointerEnterHandler>(g) : Handler<IPointerExitHandler>(g)) == null && !Has(g, msg))
                 throw new Refusal($"nothing to {(enter ? "enter" : "exit")} on {name}");
-            var e = Event(g);
+            var e = Over(g);
             if (enter) Send<IPointerEnterHandler>(g, h => h.OnPointerEnter(e));
             else Send<IPointerExitHandler>(g, h => h.OnPointerExit(e));
             Message(g, msg);
@@ -206,15 +203,12 @@ namespace UnityEngine
         static void Drag(GameObject from, GameObject to)
         {
             var dragged = Handler<IDragHandler>(from) ?? throw new Refusal("nothing to drag on " + from.name);
-            var e = Event(from);
+            var e = Over(from);
             var pressed = Handler<IPointerDownHandler>(from);
             Exec<IPointerDownHandler>(pressed, h => h.OnPointerDown(e));
             e.pointerDrag = dragged;
             Exec<IBeginDragHandler>(dragged, h => h.OnBeginDrag(e));
-            e.position = to.transform.position;
-            Input.mousePosition = to.transform.position;
-            e.pointerEnter = to;
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = to };
+            Over(to, e);
             Exec<IDragHandler>(dragged, h => h.OnDrag(e));
             Send<IPointerEnterHandler>(to, h => h.OnPointerEnter(e));
             Exec<IPointerUpHandler>(pressed, h => h.OnPointerUp(e));

@@ -17,7 +17,6 @@ public sealed class Animator : Behaviour
     List<KeyValuePair<string, AnimationClip>> clips = new List<KeyValuePair<string, AnimationClip>>();
     [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
     [System.NonSerialized] int playing;
-    public string currentClip { get; private set; }
 
     public void AddClip(string triggerOrBoolName, AnimationClip clip) => clips.Add(new KeyValuePair<string, AnimationClip>(triggerOrBoolName, clip));
     public void SetTrigger(string name) => Play(name);
@@ -29,11 +28,9 @@ public sealed class Animator : Behaviour
         var clip = clips.FirstOrDefault(c => c.Key == name).Value;
         if (clip == null || !isActiveAndEnabled) return;
         int id = ++playing;
-        currentClip = name;
         Engine.AddTimer(this, clip.length, () =>
         {
             if (id != playing || !isActiveAndEnabled) return;
-            currentClip = null;
             if (clip.localEulerAngles.HasValue) transform.localEulerAngles = clip.localEulerAngles.Value;
             if (clip.localPosition.HasValue) transform.localPosition = clip.localPosition.Value;
             foreach (var e in clip.events) SendMessage(e);

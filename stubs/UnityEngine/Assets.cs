@@ -15,7 +15,7 @@ public static class Assets
 
     public static void Register(string name, Object asset)
     {
-        if (string.IsNullOrEmpty(asset.name)) asset.name = name;
+        asset.name = name;
         if (asset is GameObject g)
         {
             g.transform.Detach();

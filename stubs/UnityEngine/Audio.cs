@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         float endTime = -1;
         public AudioClip clip { get; set; }
-        public AudioClip lastPlayed { get; private set; }
         public bool isPlaying => !Time.Reached(endTime) && isActiveAndEnabled;
         public void Play() { if (clip != null) Begin(clip); }
         public void PlayOneShot(AudioClip clip) { if (clip != null) Begin(clip); }
@@ -22,7 +21,6 @@ namespace UnityEngine
         void Begin(AudioClip c)
         {
             if (!isActiveAndEnabled) return;
-            lastPlayed = c;
             if (Time.time + c.length > endTime) endTime = Time.time + c.length;
         }
     }

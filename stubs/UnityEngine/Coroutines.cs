@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's coroutine types: Coroutine and the yield instructions, resumed by Engine.Step.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -26,26 +25,7 @@ public sealed class WaitForSeconds : YieldInstruction
 
 public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-public abstract class CustomYieldInstruction : IEnumerator
-{
-    public abstract bool keepWaiting { get; }
-    public object Current => null;
-    public bool MoveNext() => keepWaiting;
-    public void Reset() { }
-}
-
-public sealed class WaitUntil : CustomYieldInstruction
-{
-    readonly Func<bool> predicate;
-    public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-    public override bool keepWaiting => !predicate();
-}
-
 public class AsyncOperation : YieldInstruction
 {
     public bool isDone { get; internal set; }
-    public float progress => isDone ? 1 : 0;
-    public bool allowSceneActivation { get; set; } = true;
-    public event Action<AsyncOperation> completed;
-    internal void Finish() { isDone = true; completed?.Invoke(this); }
 }

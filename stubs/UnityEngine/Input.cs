@@ -9,7 +9,6 @@ public enum KeyCode
     Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
     A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
     UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-    Mouse0 = 323, Mouse1, Mouse2,
 }
 
 public static class Input
@@ -17,8 +16,6 @@ public static class Input
     static HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
     public static Vector3 mousePosition { get; set; }
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-    public static bool GetKey(KeyCode key) => down.Contains(key);
-    public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
     public static void PressKey(KeyCode key) => queued.Add(key);
     internal static void BeginFrame() { down = queued; queued = new HashSet<KeyCode>(); }
     internal static void EndFrame() => down.Clear();
@@ -29,6 +26,6 @@ public enum CursorMode { Auto, ForceSoftware }
 
 public static class Cursor
 {
-    public static Texture2D current { get; private set; }
-    public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) => current = texture;
+    // A console has no pointer to draw.
+    public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
 }

@@ -66,7 +66,6 @@ public class Object
         Engine.Walk(Engine.SceneRoots, true).SelectMany(g => g.components.OfType<T>()).Where(c => !c.destroyed).ToArray();
 }
 
-[Serializable]
 public class ScriptableObject : Object
 {
     public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));

@@ -20,7 +20,7 @@ public class Material : Object
 public class Renderer : Component
 {
     Material mat;
-    bool own;
+    [System.NonSerialized] bool own;
     public bool enabled { get; set; } = true;
     public Material sharedMaterial { get => mat; set { mat = value; own = false; } }
     public Material material
@@ -35,13 +35,10 @@ public sealed class MeshRenderer : Renderer { }
 public sealed class SpriteRenderer : Renderer
 {
     public Sprite sprite { get; set; }
-    public Color color { get; set; } = Color.white;
 }
 
 public sealed class LineRenderer : Renderer
 {
     Vector3[] positions = new Vector3[0];
-    public int positionCount => positions.Length;
     public void SetPositions(Vector3[] positions) => this.positions = (Vector3[])positions.Clone();
-    public Vector3 GetPosition(int index) => positions[index];
 }

@@ -21,7 +21,7 @@ public static class SceneManager
     public static AsyncOperation LoadSceneAsync(string sceneName)
     {
         var op = new AsyncOperation();
-        Engine.AddTimer(null, 0, () => { LoadScene(sceneName); op.Finish(); });
+        Engine.AddTimer(null, 0, () => { LoadScene(sceneName); op.isDone = true; });
         return op;
     }
 

@@ -38,7 +38,7 @@ internal static class Serializer
         var chain = new List<Type>();
         for (var t = type; t != null && !engineBases.Contains(t) && t != typeof(object); t = t.BaseType) chain.Insert(0, t);
         r = chain.SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            .Where(f => !f.IsNotSerialized && (Own(f.DeclaringType)
+            .Where(f => !f.IsDefined(typeof(NonSerializedAttribute), false) && (Own(f.DeclaringType)
                 || (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType))))
             .ToArray();
         return cache[type] = r;
@@ -55,7 +55,6 @@ internal static class Serializer
         if (v == null) return null;
         if (map.TryGetValue(v, out var m)) return m;
         if (v is Object || v is string || v.GetType().IsValueType) return v;
-        if (v is Delegate d) return Delegate.Combine(d.GetInvocationList().Select(p => Remap(p, map)).ToArray());
         if (v is Array a)
         {
             var n = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
@@ -73,21 +72,6 @@ internal static class Serializer
         map[v] = c;
         CopyFields(v, c, map, depth + 1);
         return c;
-    }
-
-    static Delegate Remap(Delegate p, Dictionary<object, object> map)
-    {
-        var t = p.Target;
-        if (t == null) return p;
-        if (map.TryGetValue(t, out var n)) return Delegate.CreateDelegate(p.GetType(), n, p.Method);
-        if (!t.GetType().Name.Contains("<>")) return p;
-        var closure = RuntimeHelpers.GetUninitializedObject(t.GetType());
-        foreach (var f in t.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-        {
-            var v = f.GetValue(t);
-            f.SetValue(closure, v != null && map.TryGetValue(v, out var mv) ? mv : v);
-        }
-        return Delegate.CreateDelegate(p.GetType(), closure, p.Method);
     }
 
     internal static void Fill(object o, int depth = 0)
