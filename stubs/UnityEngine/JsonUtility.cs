@@ -52,7 +52,7 @@ public static class JsonUtility
     {
         try
         {
-            if (typeof(Object).IsAssignableFrom(t)) return n == null ? null : Assets.Get(t, n.GetValue<string>());
+            if (depth > 0 && typeof(Object).IsAssignableFrom(t)) return n == null ? null : Assets.Get(t, n.GetValue<string>());
             if (n == null) return t.IsValueType ? existing : t == typeof(string) ? "" : existing;
             if (t == typeof(string)) return n.GetValue<JsonElement>().ToString();
             if (t.IsEnum)
