@@ -13,7 +13,7 @@ public static class Program
         Player.Run(Console.In, Console.Out);
     }
 
-    static string FindSettings()
+    public static string FindSettings()
     {
         for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
             if (Directory.Exists(Path.Combine(dir.FullName, "settings"))) return Path.Combine(dir.FullName, "settings");

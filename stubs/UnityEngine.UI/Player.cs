@@ -167,6 +167,9 @@ namespace UnityEngine
             if (Handler<IPointerDownHandler>(g) == null && Handler<IPointerUpHandler>(g) == null && clicked == null
                 && !Has(g, "OnMouseDown") && !Has(g, "OnMouseUp"))
                 throw new Refusal($"nothing to {cmd} on {name}");
+            Hit(g, name);
+            var sel = clicked != null ? clicked.GetComponent<Selectable>() : null;
+            bool disabled = sel != null && !sel.IsInteractable();
             var e = Over(g);
             if (down)
             {
@@ -182,8 +185,14 @@ namespace UnityEngine
             bool click = held == g;
             held = null;
             if (click) Exec<IPointerClickHandler>(clicked, h => h.OnPointerClick(e));
-            var sel = clicked != null ? clicked.GetComponent<Selectable>() : null;
-            return sel != null && !sel.IsInteractable() ? name + " is disabled" : null;
+            return disabled ? name + " is disabled" : null;
+        }
+
+        // The pointer reaches an object only where one of its graphics takes raycasts, as Unity's raycaster does.
+        static void Hit(GameObject g, string name)
+        {
+            var graphics = g.GetComponents<Graphic>();
+            if (graphics.Length > 0 && !graphics.Any(x => x.enabled && x.raycastTarget)) throw new Refusal(name + " is hidden");
         }
 
         static string Hover(bool enter, string name)
@@ -192,6 +201,7 @@ namespace UnityEngine
             string msg = enter ? "OnMouseEnter" : "OnMouseExit";
             if ((enter ? Handler<IPointerEnterHandler>(g) : Handler<IPointerExitHandler>(g)) == null && !Has(g, msg))
                 throw new Refusal($"nothing to {(enter ? "enter" : "exit")} on {name}");
+            Hit(g, name);
             var e = Over(g);
             if (enter) Send<IPointerEnterHandler>(g, h => h.OnPointerEnter(e));
             else Send<IPointerExitHandler>(g, h => h.OnPointerExit(e));
@@ -203,6 +213,8 @@ namespace UnityEngine
         static void Drag(GameObject from, GameObject to)
         {
             var dragged = Handler<IDragHandler>(from) ?? throw new Refusal("nothing to drag on " + from.name);
+            Hit(from, from.name);
+            Hit(to, to.name);
             var e = Over(from);
             var pressed = Handler<IPointerDownHandler>(from);
             Exec<IPointerDownHandler>(pressed, h => h.OnPointerDown(e));
