@@ -2,7 +2,7 @@
 // slots, interactive image sources and targets, timers), registered under the names ScenariosSettingsInstaller uses,
 // and the ScenarioActivityEvents asset their events call. A user types the plain names of the parts: Continue,
 // Choice, Picture, Source, Step, Match, PreMatch, Link, True, False, Answer, Option, Gap, Tile, Shuffle, Wire,
-// Piece, Slot (with #N for the N-th one shown).
+// Piece, Place (with #N for the N-th one shown).
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,7 +20,8 @@ public static class ActivityPrefabs
         // Multiple choice: lettered options, each a toggle and a picture that flips it.
         var multipleChoice = Panel<TaskMultipleChoice>("MultipleChoicePanel", "Options");
         multipleChoice.gridParent = multipleChoice.itemParent;
-        multipleChoice.textPanel = multipleChoice.stemText;
+        multipleChoice.textPanel = Host.Text("Question", multipleChoice.transform);
+        multipleChoice.textPanel.transform.SetSiblingIndex(0);
         multipleChoice.toggleGroup = multipleChoice.itemParent.gameObject.AddComponent<ToggleGroup>();
         var multipleChoiceItem = Item<MultipleChoiceItem>("MultipleChoiceItem");
         multipleChoiceItem.toggle = Toggle("Choice", multipleChoiceItem.transform, multipleChoiceItem, "ItemClick");
@@ -33,7 +34,6 @@ public static class ActivityPrefabs
         var correctChoiceItem = Item<CorrectChoiceItem>("CorrectChoiceItem");
         correctChoiceItem.toggle = Toggle("Choice", correctChoiceItem.transform, null, null);
         correctChoiceItem.text = correctChoiceItem.toggle.gameObject.AddComponent<TextMeshProUGUI>();
-        correctChoiceItem.image = Host.Image("Picture", correctChoiceItem.transform);
 
         // Correct choice image: a stem picture and lettered choices.
         var correctChoiceImage = Panel<TaskCorrectChoiceImage>("CorrectChoiceImagePanel", "Choices");
@@ -76,7 +76,7 @@ public static class ActivityPrefabs
         matchingItem.itemImage = match.image;
         matchingItem.itemText = match.gameObject.AddComponent<TextMeshProUGUI>();
         foreach (var side in new[] { Side.left, Side.right })
-            match.lineRendererPoints.Add(new MatchingHandler.LinePoints { side = side, lineRenderer = Host.Make<LineRenderer>("Line" + side, match.transform) });
+            match.lineRendererPoints.Add(new MatchingHandler.LinePoints { side = side, lineRenderer = Host.Make<LineRenderer>(side + "Line", match.transform) });
 
         // Download: lettered links (the list's title is its first child, so the first link is A).
         var download = Panel<ScenarioActivityDownload>("DownloadPanel", "Links");
@@ -85,7 +85,6 @@ public static class ActivityPrefabs
         downloadItem.urlLink = Host.Make<UrlLink>("Link", downloadItem.transform);
         downloadItem.urlLink.gameObject.AddComponent<Button>().onClick.AddPersistentListener(downloadItem.urlLink, "OpenLink");
         downloadItem.text = downloadItem.urlLink.gameObject.AddComponent<TextMeshProUGUI>();
-        downloadItem.image = Host.Image("Icon", downloadItem.transform);
 
         // True or false: a True and a False toggle per statement, one group per statement.
         Panel<TaskTrueFalse>("TrueFalsePanel", "Statements");
@@ -110,7 +109,7 @@ public static class ActivityPrefabs
         inputTextItem.textMeshInputField = Host.Make<TMP_InputField>("Answer", inputTextItem.transform);
 
         // Multiple choice reading: numbered gaps in the stem, lettered options per gap.
-        Panel<TaskMultipleChoiceReading>("MultipleChoiceReadingPanel", "Gaps");
+        Panel<TaskMultipleChoiceReading>("MultipleChoiceReadingPanel", "Gaps").stemTextPanel.SetActive(true);
         var readingItem = Item<MultipleChoiceReadingItem>("MultipleChoiceReadingItem");
         readingItem.toggleGroup = readingItem.gameObject.AddComponent<ToggleGroup>();
         readingItem.itemOrderText = Host.Text("Number", readingItem.transform);
@@ -135,6 +134,8 @@ public static class ActivityPrefabs
         slidingManager.gridLayoutGroup = sliding.itemParent.gameObject.AddComponent<GridLayoutGroup>();
         slidingManager.gridLayoutGroup.constraint = GridLayoutGroup.Constraint.FixedColumnCount;
         slidingManager.gridLayoutGroup.constraintCount = 2;
+        // Cells this close let a clicked tile arrive (and take its new place) in the frame of the click.
+        slidingManager.gridLayoutGroup.cellSize = new Vector2(0.05f, 0.05f);
         slidingManager.moveSpeed = 50;
         slidingManager.slideSound = Assets.Get<AudioClip>("slide");
         Host.Button("Shuffle", sliding.transform, sliding, "Shuffle").onClick.AddPersistentListener(npcEvents, "NpcPlaySoundByName", "Winking");
@@ -160,7 +161,7 @@ public static class ActivityPrefabs
         end.bombDefuseItem = bombItem;
         bombItem.bombDefuseMatchingHandler = end;
         foreach (var side in new[] { Side.left, Side.right })
-            end.lineRendererPoints.Add(new BombDefuseMatchingHandler.LinePoints { side = side, lineRenderer = Host.Make<LineRenderer>("Line" + side, end.transform) });
+            end.lineRendererPoints.Add(new BombDefuseMatchingHandler.LinePoints { side = side, lineRenderer = Host.Make<LineRenderer>(side + "Line", end.transform) });
         var wire = Item<BombDefuseWire>("BombDefuseWire");
         wire.image = Host.Image("Wire", wire.transform);
 
@@ -173,7 +174,7 @@ public static class ActivityPrefabs
         piece.itemText = Host.Text("Piece", piece.transform);
         var slot = Item<JigsawPuzzleDropZone>("JigsawPuzzleSlot");
         slot.image = slot.gameObject.AddComponent<Image>();
-        Host.Text("Slot", slot.transform, "____");
+        Host.Text("Place", slot.transform, "____");
     }
 
     static GameObject Prefab(string name)
@@ -186,19 +187,19 @@ public static class ActivityPrefabs
     static T Item<T>(string name) where T : Component => Prefab(name).AddComponent<T>();
 
     /// <summary>
-    /// The parts every activity panel has: stem text and picture panels, the item parent and Continue (which also
-    /// cheers the NPC up).
+    /// The parts every activity panel has: stem text and picture panels (hidden until UpdateStem shows them), the
+    /// item parent and Continue (which also cheers the NPC up).
     /// </summary>
     static T Panel<T>(string name, string items) where T : ScenarioActivityAny
     {
         var activity = Item<T>(name);
-        activity.stemTextPanel = Host.Make("Stem", activity.transform);
+        activity.stemTextPanel = Host.Make("Stem", activity.transform, false);
         activity.stemText = Host.Text("StemText", activity.stemTextPanel.transform);
-        activity.stemImagePanel = Host.Make("StemPicture", activity.transform);
+        activity.stemImagePanel = Host.Make("StemPicture", activity.transform, false);
         activity.stemImage = Host.Image("StemImage", activity.stemImagePanel.transform);
         activity.itemParent = Host.Make(items, activity.transform).transform;
-        activity.continueButton = Host.Button("Continue", activity.transform, activity, "ContinueButton");
-        activity.continueButton.onClick.AddPersistentListener(npcEvents, "NpcChangeState", "Happy");
+        activity.continueButton = Host.Button("Continue", activity.transform, npcEvents, "NpcChangeState", "Happy");
+        activity.continueButton.onClick.AddPersistentListener(activity, "ContinueButton");
         return activity;
     }
 

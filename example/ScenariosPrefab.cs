@@ -4,7 +4,7 @@
 using System.IO;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
-using Zenject;
+using UnityEngine.UI;
 
 public static class ScenariosPrefab
 {
@@ -30,7 +30,7 @@ public static class ScenariosPrefab
 
         scenarioManager.currentTaskTxt = Host.Text("CurrentTask", scenario.transform);
         var npc = Host.Make<NpcConversation>("BoboScenarios", scenario.transform, "BoboScenarios");
-        npc.gameObject.AddComponent<UnityEngine.UI.Image>();
+        npc.gameObject.AddComponent<Image>();
         npc.gameObject.AddComponent<AudioSource>();
         progressManager.npc = npc.gameObject;
 
@@ -44,7 +44,7 @@ public static class ScenariosPrefab
 
         var confirmation = Host.Make("ConfirmationPanel", scenario.transform, false);
         Host.Text("Question", confirmation.transform, "Leave the scenario? Nothing is collected.");
-        Host.Button("Resume", confirmation.transform, scenarioManager, "ShowConfirmationPanel", false);
+        Host.Button("Resume", confirmation.transform, scenarioManager, "ShowConfirmationPanel", false); // closes it
         Host.Button("Leave", confirmation.transform, scenarioManager, "ExitScenarioUnfinished");
         scenarioManager.confirmationPanel = confirmation;
 
@@ -56,7 +56,7 @@ public static class ScenariosPrefab
         Host.Image("MenuImage", scenario.transform, null, "menuImage").enabled = false;
         var menu = Host.Make("ScenarioMenu", scenario.transform, false);
         Host.Bind(menu.AddComponent<RectTransform>(), "scenarioMenu");
-        Host.Text("ScenarioText", menu.transform, "Scenario paused. Close this menu to go on.", "scenarioText");
+        Host.Text("ScenarioText", menu.transform, "Scenario settings: MenuClose goes back to the scenario.", "scenarioText");
         Host.Button("MenuClose", menu.transform, signals, "CloseButtonClicked");
     }
 }

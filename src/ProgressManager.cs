@@ -126,8 +126,8 @@ public class ProgressManager : MonoBehaviour
     public int CountMistakes()
     {
         // Always at least 1, even with no mistakes: 0 wrong gives 1, and 7 wrong in a 5-task list
-        // gives 5.
-        return Mathf.Clamp(taskAnswers.Count(a => a == false), 1, taskList.tasks.Count);
+        // gives 5. In dialogue mode there is no task list, so the count stays 1.
+        return Mathf.Clamp(taskAnswers.Count(a => a == false), 1, taskList != null ? taskList.tasks.Count : 1);
     }
 
     #endregion

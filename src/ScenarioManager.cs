@@ -221,8 +221,8 @@ public class ScenarioManager : MonoBehaviour
 
     public void CreateActivity(Task task)
     {
-        // The pre-increment means the first created activity is numbered 1.
-        taskManager.CreateTask(task, taskCounter += 1, false);
+        // UpdateCategoryText counts the task, so the first created activity is numbered 1.
+        taskManager.CreateTask(task, taskCounter + 1, false);
     }
 
     public void ClearActivity()
@@ -332,7 +332,7 @@ public class ScenarioManager : MonoBehaviour
             return new List<string>();
         }
         TaskList tasklist = taskManager.ReturnTaskListByDescription(description);
-        List<TaskType> challengeTaskTypes = taskManager.settings.challengeSets.Select(item => item.taskType).ToList();
+        List<TaskType> challengeTaskTypes = taskManager.settings.challengeSets.Where(item => item.challengeType != ChallengeType.Task).Select(item => item.taskType).ToList();
         // Keeps the tasks whose type has a challenge set, in task list order; one task is kept
         // once for each challenge set that has its type.
         List<Task> tasks = tasklist.tasks.Join(challengeTaskTypes, o => o.taskType, id => id, (o, id) => o).ToList();

@@ -132,7 +132,7 @@ public class TaskSlidingPuzzle : ScenarioActivityAny
 	{
 		if (slidingManager == null)
 		{
-			slidingManager = GetComponentInChildren<SlidingManager>();
+			slidingManager = GetComponentInChildren<SlidingManager>(true);
 		}
 	}
 

@@ -82,6 +82,7 @@ public sealed class GameObject : Object
 
     public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
     {
+        if (!activeInHierarchy) return; // as in Unity, inactive objects get no messages
         bool found = false;
         foreach (var c in components.ToList()) if (!c.destroyed) found |= Engine.Call(c, methodName, value, true);
         if (!found && options == SendMessageOptions.RequireReceiver)
