@@ -117,6 +117,17 @@ public static class Host
         return button;
     }
 
+    /// <summary>
+    /// Stretches a graphic over the whole screen, so that it takes the pointer from everything drawn before it.
+    /// </summary>
+    public static T Stretch<T>(T graphic) where T : Component
+    {
+        var rect = graphic.gameObject.AddComponent<RectTransform>();
+        rect.anchorMin = Vector2.zero;
+        rect.anchorMax = Vector2.one;
+        return graphic;
+    }
+
     public static AnimationClip Clip(string name, float length, params string[] events)
     {
         var clip = new AnimationClip { name = name, length = length };

@@ -114,10 +114,11 @@ public static class MainScene
         Host.Bind(Host.Button("RightArrow", canvas, album, "NextPage").gameObject.AddComponent<Image>(), "rightArrow");
         Host.Button("Settings", canvas, signals, "SettingsButtonClicked");
         Host.Button("Help", canvas, signals, "HelpButtonClicked");
-        Host.Button("Exit", canvas, signals, "ExitButtonClicked");
-        Host.Bind(Host.Button("Print", Host.Make("PrintHolder", canvas, false).transform, signals, "PrintButtonClicked"), "printButton");
         Filters(canvas);
         Menu(canvas, signals, sound, album);
+        // Drawn over the menu and its blocker.
+        Host.Bind(Host.Button("Print", Host.Make("PrintHolder", canvas, false).transform, signals, "PrintButtonClicked"), "printButton");
+        Host.Button("Exit", canvas, signals, "ExitButtonClicked");
     }
 
     static void Filters(Transform canvas)
@@ -157,7 +158,8 @@ public static class MainScene
     {
         var menu = Host.Bind(Host.Make<MenuManager>("Menu", canvas));
         menu.audioSource = menu.gameObject.AddComponent<AudioSource>();
-        menu.menuBlocker = Host.Make("MenuBlocker", menu.transform, false);
+        menu.menuBlocker = Host.Stretch(Host.Image("MenuBlocker", menu.transform)).gameObject;
+        menu.menuBlocker.SetActive(false);
 
         var login = Panel(menu, "LoginPanel", "login");
         Host.Text("Title", login, "Choose your team");

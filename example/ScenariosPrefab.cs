@@ -42,18 +42,19 @@ public static class ScenariosPrefab
 
         scenarioManager.settingsButton = Host.Button("ScenarioSettings", scenario.transform, signals, "SettingsButtonClicked");
 
-        var confirmation = Host.Make("ConfirmationPanel", scenario.transform, false);
+        var confirmation = Host.Stretch(Host.Image("ConfirmationPanel", scenario.transform)).gameObject;
+        confirmation.SetActive(false);
         Host.Text("Question", confirmation.transform, "Leave the scenario? Nothing is collected.");
         Host.Button("Resume", confirmation.transform, scenarioManager, "ShowConfirmationPanel", false); // closes it
         Host.Button("Leave", confirmation.transform, scenarioManager, "ExitScenarioUnfinished");
         scenarioManager.confirmationPanel = confirmation;
 
-        scenarioManager.blackBlock = Host.Image("BlackBlock", scenario.transform, "black");
+        scenarioManager.blackBlock = Host.Stretch(Host.Image("BlackBlock", scenario.transform, "black"));
         scenarioManager.blackBlock.gameObject.SetActive(false);
 
         // The scenario's settings menu (SceneStateScenario.ShowSettingsPanel): blur and menu images, the menu.
-        Host.Image("BlurImage", scenario.transform, "blur", "blurImage").enabled = false;
-        Host.Image("MenuImage", scenario.transform, null, "menuImage").enabled = false;
+        Host.Stretch(Host.Image("BlurImage", scenario.transform, "blur", "blurImage")).enabled = false;
+        Host.Stretch(Host.Image("MenuImage", scenario.transform, null, "menuImage")).enabled = false;
         var menu = Host.Make("ScenarioMenu", scenario.transform, false);
         Host.Bind(menu.AddComponent<RectTransform>(), "scenarioMenu");
         Host.Text("ScenarioText", menu.transform, "Scenario settings: MenuClose goes back to the scenario.", "scenarioText");

@@ -317,10 +317,11 @@ public class SoundManager : IInitializable
     public void ResetSound()
     {
         // Every channel goes back to unmuted at 0, and that is applied to the mixer and the
-        // sliders.
+        // sliders, then saved.
         _saveData = new SaveData(false, 0, false, 0, false, 0, false, 0);
 
         SetMixer();
         SetUI();
+        _saveUtillity.Save<SaveData>(_saveData, SaveFileType.SoundSettings);
     }
 }

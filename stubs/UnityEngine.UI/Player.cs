@@ -188,12 +188,18 @@ namespace UnityEngine
             return disabled ? name + " is disabled" : null;
         }
 
-        // The pointer reaches an object only where one of its graphics takes raycasts, as Unity's raycaster does.
+        // The pointer reaches an object only where one of its graphics takes raycasts, as Unity's raycaster does, and
+        // where no screen-filling graphic drawn after it (later in its root's hierarchy) covers it.
         static void Hit(GameObject g, string name)
         {
-            var graphics = g.GetComponents<Graphic>();
-            if (graphics.Length > 0 && !graphics.Any(x => x.enabled && x.raycastTarget)) throw new Refusal(name + " is hidden");
+            if (g.GetComponents<Graphic>() is var graphics && graphics.Length > 0 && !graphics.Any(Takes)) throw new Refusal(name + " is hidden");
+            var cover = Engine.Walk(new[] { g.transform.root.gameObject }, true).SkipWhile(x => x != g)
+                .FirstOrDefault(x => !x.transform.IsChildOf(g.transform) && x.transform is RectTransform r
+                    && r.anchorMin == Vector2.zero && r.anchorMax == Vector2.one && x.GetComponents<Graphic>().Any(Takes));
+            if (cover != null) throw new Refusal(name + " is covered by " + cover.name);
         }
+
+        static bool Takes(Graphic x) => x.enabled && x.raycastTarget;
 
         static string Hover(bool enter, string name)
         {

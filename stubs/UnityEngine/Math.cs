@@ -9,6 +9,11 @@ public struct Vector2
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
     public static Vector2 zero => new Vector2(0, 0);
+    public static Vector2 one => new Vector2(1, 1);
+    public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
+    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+    public override bool Equals(object o) => o is Vector2 v && this == v;
+    public override int GetHashCode() => (x, y).GetHashCode();
     public static float Distance(Vector2 a, Vector2 b) => Vector3.Distance(a, b);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);

@@ -16,6 +16,7 @@ public class Transform : Component, IEnumerable
 
     public Transform parent { get => parentT; set => SetParent(value, true); }
     public Transform root => parentT == null ? this : parentT.root;
+    public bool IsChildOf(Transform parent) => this == parent || (parentT != null && parentT.IsChildOf(parent));
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
@@ -87,11 +88,13 @@ public sealed class RectTransform : Transform
 {
     public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
     public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+    public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+    public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
     public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     internal override void CopyValues(Transform t)
     {
         base.CopyValues(t);
-        if (t is RectTransform r) { sizeDelta = r.sizeDelta; pivot = r.pivot; }
+        if (t is RectTransform r) { sizeDelta = r.sizeDelta; pivot = r.pivot; anchorMin = r.anchorMin; anchorMax = r.anchorMax; }
     }
 }
