@@ -42,6 +42,15 @@ public static class ScenariosPrefab
 
         scenarioManager.settingsButton = Host.Button("ScenarioSettings", scenario.transform, signals, "SettingsButtonClicked");
 
+        // The scenario's settings menu (SceneStateScenario.ShowSettingsPanel): blur and menu images, the menu.
+        Host.Stretch(Host.Image("BlurImage", scenario.transform, "blur", "blurImage")).enabled = false;
+        Host.Stretch(Host.Image("MenuImage", scenario.transform, null, "menuImage")).enabled = false;
+        var menu = Host.Make("ScenarioMenu", scenario.transform, false);
+        Host.Bind(menu.AddComponent<RectTransform>(), "scenarioMenu");
+        Host.Text("ScenarioText", menu.transform, "Scenario settings: MenuClose goes back to the scenario.", "scenarioText");
+        Host.Button("MenuClose", menu.transform, signals, "CloseButtonClicked");
+
+        // Drawn over the activity and the menu.
         var confirmation = Host.Stretch(Host.Image("ConfirmationPanel", scenario.transform)).gameObject;
         confirmation.SetActive(false);
         Host.Text("Question", confirmation.transform, "Leave the scenario? Nothing is collected.");
@@ -51,13 +60,5 @@ public static class ScenariosPrefab
 
         scenarioManager.blackBlock = Host.Stretch(Host.Image("BlackBlock", scenario.transform, "black"));
         scenarioManager.blackBlock.gameObject.SetActive(false);
-
-        // The scenario's settings menu (SceneStateScenario.ShowSettingsPanel): blur and menu images, the menu.
-        Host.Stretch(Host.Image("BlurImage", scenario.transform, "blur", "blurImage")).enabled = false;
-        Host.Stretch(Host.Image("MenuImage", scenario.transform, null, "menuImage")).enabled = false;
-        var menu = Host.Make("ScenarioMenu", scenario.transform, false);
-        Host.Bind(menu.AddComponent<RectTransform>(), "scenarioMenu");
-        Host.Text("ScenarioText", menu.transform, "Scenario settings: MenuClose goes back to the scenario.", "scenarioText");
-        Host.Button("MenuClose", menu.transform, signals, "CloseButtonClicked");
     }
 }

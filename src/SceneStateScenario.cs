@@ -133,7 +133,7 @@ public class SceneStateScenario : SceneStateAny
     /// </summary>
     public override void CloseButtonClicked()
     {
-        if (settingsMenu.gameObject.activeSelf)
+        if (settingsMenu.gameObject.activeInHierarchy)
         {
             CloseSettingsMenu();
         }
