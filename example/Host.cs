@@ -15,7 +15,6 @@ using Zenject;
 public static class Host
 {
     public static string SettingsFolder { get; private set; }
-    public static DiContainer Container { get; private set; }
     static List<ScriptableObjectInstaller> settingsInstallers;
 
     static readonly Type[] SettingsInstallerTypes =
@@ -50,7 +49,7 @@ public static class Host
     {
         Engine.Loading = true;
         GameObject context = MainScene.Build();
-        Container = SceneContext.Run(settingsInstallers, MonoInstallers(context), null);
+        SceneContext.Run(settingsInstallers, MonoInstallers(context));
     }
 
     /// <summary>

@@ -78,7 +78,6 @@ namespace Zenject
         internal IEnumerable<T> Handlers<T>(Type signal) => handlers.TryGetValue(signal, out var list) ? list.Cast<T>().ToArray() : Array.Empty<T>();
 
         public T Resolve<T>() => (T)Resolve(typeof(T), null, null);
-        public T ResolveId<T>(object id) => (T)Resolve(typeof(T), id, null);
 
         object Resolve(Type type, object id, Type owner)
         {

@@ -1,5 +1,5 @@
-// Stand-in for Zenject's SceneContext and kernel. Build the scene, then call SceneContext.Run(settingsInstallers, monoInstallers, sceneBindings):
-// settings installers, then each mono installer (injected first; the list is read lazily, in order), then the scene's ZenjectBindings and sceneBindings(container),
+// Stand-in for Zenject's SceneContext and kernel. Build the scene, then call SceneContext.Run(settingsInstallers, monoInstallers):
+// settings installers, then each mono installer (injected first; the list is read lazily, in order), then the scene's ZenjectBindings,
 // then the singles bound with IInitializable/ITickable/IFixedTickable, every scene MonoBehaviour injected, Awake, Initialize, Tick per frame.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace Zenject
 {
     public static class SceneContext
     {
-        public static DiContainer Run(IEnumerable<ScriptableObjectInstaller> settingsInstallers, IEnumerable<MonoInstaller> monoInstallers, Action<DiContainer> sceneBindings)
+        public static DiContainer Run(IEnumerable<ScriptableObjectInstaller> settingsInstallers, IEnumerable<MonoInstaller> monoInstallers)
         {
             Engine.Loading = true;
             var container = new DiContainer();
@@ -29,7 +29,6 @@ namespace Zenject
             }
             foreach (var root in Engine.SceneRoots.ToList())
                 foreach (var binding in root.GetComponentsInChildren<ZenjectBinding>(true)) binding.Bind(container);
-            sceneBindings?.Invoke(container);
             foreach (var root in Engine.SceneRoots.ToList())
                 foreach (var mb in root.GetComponentsInChildren<MonoBehaviour>(true))
                     if (!done.Contains(mb)) container.Queue(mb);
