@@ -21,11 +21,11 @@ public class MatchingItem : ActivityItem
     private StemType stemType;
     public MatchingHandler matchingHandler;    
     /// <summary>
-    /// Info id of the item this one was matched to. The answer check compares it with this item's
-    /// own info.id.
+    /// Info id of the item this one was matched to, -1 while it is not matched. The answer check
+    /// compares it with this item's own info.id.
     /// </summary>
     [HideInInspector]
-    public int matchedId; 
+    public int matchedId = -1; 
     
     private string text;
     private Sprite sprite;    
@@ -122,6 +122,7 @@ public class MatchingItem : ActivityItem
     public void ClearConnectedItem()
     {
         connectedItem = null;
+        matchedId = -1;
     }
 
     public void UpdateText()

@@ -46,6 +46,19 @@ public class ActivityRuleTests : ScenarioTest
         Assert.Equal(right, IsCollected(1));
     }
 
+    // Unshuffled, Oak (id 0) is Match#1 and Acorn Match#4. Oak left unmatched, or pressed again after its match,
+    // holds no match, though its own id is 0.
+    [Theory]
+    [InlineData("drag Match#2 Match#5;drag Match#3 Match#6")]
+    [InlineData("drag Match#1 Match#4;drag Match#2 Match#5;drag Match#3 Match#6;click Match#1")]
+    public void MatchingCountsAnUnmatchedItemAsWrong(string commands)
+    {
+        PlayOnly(5, "match1", ("ScenariosSettingsInstaller", "\"shuffleItems\": true", "\"shuffleItems\": false"));
+        Do(commands.Split(';'));
+        Do("click Continue");
+        Assert.Equal(OneMistake, Outcome());
+    }
+
     // A set with hideDrops hides a source dropped on a target.
     [Fact]
     public void InteractiveImageHidesDropsWhenItsSetSaysSo()

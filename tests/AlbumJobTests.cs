@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -40,9 +41,6 @@ public abstract class AlbumTest : GameTest
         Assert.True(Assets.Get<AudioMixer>("MainMixer").GetFloat(channel, out float value));
         return value;
     }
-
-    // Which face the card in front shows is not in the player's view of it: its turn is read from the card.
-    protected static bool FrontFaceUp => GameObject.Find("FrontTransform").GetComponentInChildren<Card>().IsAtFrontFace;
 }
 
 public class AlbumJobTests : AlbumTest
@@ -140,10 +138,11 @@ public class AlbumJobTests : AlbumTest
         Do("click Card#1", "wait 1");
         Assert.Equal(new[] { "Oak Tree" }, Titles("FrontTransform"));
         Assert.Contains("CardCollectedPanel", Show("Menu"));
+        Assert.EndsWith("turned 0, 0, 180", Place("Card"));
         Do("click Turn", "wait 1");
-        Assert.False(FrontFaceUp);
+        Assert.EndsWith("turned 0, 0, 0", Place("Card"));
         Do("click Card#1", "wait 1");
-        Assert.True(FrontFaceUp);
+        Assert.EndsWith("turned 0, 0, 180", Place("Card"));
         Do("click Close", "wait 1");
         Assert.Empty(Titles("FrontTransform"));
         Assert.Contains("Oak Tree", Titles("Album"));
@@ -271,7 +270,8 @@ public class AlbumJobTests : AlbumTest
     public void Job35BoboFloatsBetweenItsTwoTargets()
     {
         Start();
-        var heights = Enumerable.Range(0, 150).Select(_ => { Do("wait 0.02"); return GameObject.Find("Bobo").transform.position.y; }).ToList();
+        // Each show runs a frame.
+        var heights = Enumerable.Range(0, 150).Select(_ => float.Parse(Place("Bobo").Split(", ")[1], CultureInfo.InvariantCulture)).ToList();
         Assert.InRange(heights.Min(), -2.101f, -2.09f);
         Assert.InRange(heights.Max(), -1.91f, -1.899f);
         Assert.True(heights.IndexOf(heights.Max()) < heights.IndexOf(heights.Min()));

@@ -141,7 +141,7 @@ public class AlbumRuleTests : AlbumTest
         Start();
         OpenAlbum();
         Do("click Card#2", "wait 1", "click Card#1", "wait 1");
-        Assert.True(FrontFaceUp);
+        Assert.EndsWith("turned 0, 0, 180", Place("Card"));
         Assert.Equal("no active object named Turn", Do("click Turn"));
         Assert.Equal("no active object named Print", Do("click Print"));
         Do("click Science", "click Help", "click Settings");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -50,7 +51,17 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected string Do(params string[] commands) => string.Join("\n", commands.Select(Player.Execute).Where(s => !string.IsNullOrEmpty(s)));
 
-    protected string Show(string name = "") => Player.Execute("show " + name).Trim();
+    static readonly Regex place = new Regex("  at \\S+ \\S+ \\S+  turned \\S+ \\S+ \\S+");
+
+    /// <summary>
+    /// What `show` prints, less the named object's place.
+    /// </summary>
+    protected string Show(string name = "") => place.Replace(Player.Execute("show " + name).Trim(), "", 1);
+
+    /// <summary>
+    /// The named object's place as `show NAME` prints it: "at X, Y, Z  turned X, Y, Z".
+    /// </summary>
+    protected string Place(string name) => place.Match(Player.Execute("show " + name)).Value.Trim();
 
     protected void Login() => Do("select Teams 0", "click Login");
 

@@ -95,7 +95,7 @@ namespace UnityEngine
                     return null;
                 case "show":
                     var sb = new StringBuilder();
-                    foreach (var r in a == null ? Engine.SceneRoots.Where(g => g.activeSelf) : new[] { Find(a) }) Print(r, 0, sb);
+                    foreach (var r in a == null ? Engine.SceneRoots.Where(g => g.activeSelf) : new[] { Find(a) }) Print(r, 0, sb, a != null);
                     return sb.ToString().TrimEnd('\n');
                 default:
                     Application.Quit();
@@ -234,9 +234,11 @@ namespace UnityEngine
             Exec<IEndDragHandler>(dragged, h => h.OnEndDrag(e));
         }
 
-        static void Print(GameObject g, int depth, StringBuilder sb)
+        // `show NAME` also gives NAME's own place: its position and its (local) rotation.
+        static void Print(GameObject g, int depth, StringBuilder sb, bool placed = false)
         {
             sb.Append(' ', depth * 2).Append(g.name);
+            if (placed) sb.Append("  at ").Append(Numbers(g.transform.position)).Append("  turned ").Append(Numbers(g.transform.localEulerAngles));
             foreach (var c in g.GetComponents<Component>())
                 if (Describe(c) is string d) sb.Append("  ").Append(d);
             sb.Append('\n');
@@ -260,6 +262,7 @@ namespace UnityEngine
                 default: return null;
             }
         }
+        static string Numbers(Vector3 v) => string.Join(", ", new[] { v.x, v.y, v.z }.Select(f => (Math.Round(f, 2) + 0).ToString(CultureInfo.InvariantCulture)));
         static string Line(string s) => s.Replace("\r", "").Replace("\n", "\\n");
     }
 }
