@@ -26,7 +26,7 @@ namespace PixelCrushers.DialogueSystem
 
         public bool isConversationActive => conversation != null;
         public Subtitle currentSubtitle { get; private set; }
-        public string CurrentLine => currentSubtitle?.ToString();
+        string CurrentLine => currentSubtitle?.ToString();
 
         public void StartConversation(string title, Transform actor, Transform conversant)
         {
@@ -47,12 +47,6 @@ namespace PixelCrushers.DialogueSystem
         public void StopConversation()
         {
             if (isConversationActive) Finish("OnConversationCancelled");
-        }
-
-        /// <summary>Moves on to the next line (the player's continue).</summary>
-        public void Continue()
-        {
-            if (isConversationActive) Advance();
         }
 
         void OnSequencerMessage(string message)
@@ -99,12 +93,8 @@ namespace PixelCrushers.DialogueSystem
     public static class DialogueManager
     {
         public static DialogueSystemController Instance => UnityEngine.Object.FindObjectOfType<DialogueSystemController>();
-        public static bool IsConversationActive => Instance != null && Instance.isConversationActive;
-        public static string CurrentLine => Instance != null ? Instance.CurrentLine : null;
 
         public static void StartConversation(string title, Transform actor = null, Transform conversant = null) => Instance.StartConversation(title, actor, conversant);
-        public static void StopConversation() { if (Instance != null) Instance.StopConversation(); }
-        public static void Continue() { if (Instance != null) Instance.Continue(); }
     }
 
     public class ConversationTrigger : MonoBehaviour

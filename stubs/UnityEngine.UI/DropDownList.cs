@@ -9,14 +9,8 @@ namespace UnityEngine.UI.Extensions
     public class DropDownListItem
     {
         public string Caption;
-        public string ID;
-        public Sprite Image;
-        public bool IsDisabled;
 
-        public DropDownListItem(string caption = "", string inId = "", Sprite image = null, bool disabled = false)
-        {
-            Caption = caption; ID = inId; Image = image; IsDisabled = disabled;
-        }
+        public DropDownListItem(string caption = "") => Caption = caption;
     }
 
     public class DropDownList : MonoBehaviour

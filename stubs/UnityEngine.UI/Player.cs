@@ -148,13 +148,11 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); }
         }
 
-        // The pointer over `over`: its position, the entered object and the raycast hit.
+        // The pointer over `over`: its position.
         static PointerEventData Over(GameObject over, PointerEventData e = null)
         {
             e ??= new PointerEventData(EventSystem.current);
-            Input.mousePosition = e.position = over.transform.position;
-            e.pointerEnter = over;
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = over };
+            e.position = over.transform.position;
             return e;
         }
 
@@ -224,13 +222,11 @@ namespace UnityEngine
             var e = Over(from);
             var pressed = Handler<IPointerDownHandler>(from);
             Exec<IPointerDownHandler>(pressed, h => h.OnPointerDown(e));
-            e.pointerDrag = dragged;
             Exec<IBeginDragHandler>(dragged, h => h.OnBeginDrag(e));
             Over(to, e);
             Exec<IDragHandler>(dragged, h => h.OnDrag(e));
             Send<IPointerEnterHandler>(to, h => h.OnPointerEnter(e));
             Exec<IPointerUpHandler>(pressed, h => h.OnPointerUp(e));
-            Send<IDropHandler>(to, h => h.OnDrop(e));
             Exec<IEndDragHandler>(dragged, h => h.OnEndDrag(e));
         }
 

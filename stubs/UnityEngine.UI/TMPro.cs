@@ -21,13 +21,11 @@ namespace TMPro
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
         [SerializeField] int m_CharacterLimit;
-        [SerializeField] TMP_Text m_TextComponent;
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         int m_Caret, m_FocusFrame;
         bool m_Focused;
 
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public TMP_Text textComponent { get => m_TextComponent; set { m_TextComponent = value; UpdateLabel(); } }
         public int characterLimit { get => m_CharacterLimit; set => m_CharacterLimit = Math.Max(0, value); }
         public int caretPosition { get => Math.Min(m_Caret, m_Text.Length); set => m_Caret = Math.Clamp(value, 0, m_Text.Length); }
         public bool isFocused => m_Focused;
@@ -39,10 +37,8 @@ namespace TMPro
             if (m_CharacterLimit > 0 && value.Length > m_CharacterLimit) value = value.Substring(0, m_CharacterLimit);
             if (m_Text == value) return;
             m_Text = value;
-            UpdateLabel();
             m_OnValueChanged.Invoke(m_Text);
         }
-        void UpdateLabel() { if (m_TextComponent != null) m_TextComponent.text = m_Text; }
 
         public void ActivateInputField()
         {
@@ -64,7 +60,6 @@ namespace TMPro
             if (!m_Focused || m_FocusFrame >= Time.frameCount || !Input.GetKeyDown(KeyCode.Backspace) || caretPosition == 0) return;
             m_Caret = caretPosition - 1;
             m_Text = m_Text.Remove(m_Caret, 1);
-            UpdateLabel();
             m_OnValueChanged.Invoke(m_Text);
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI: graphics, selectables (Button, Toggle, Slider), ToggleGroup, the layout groups,
+// Stand-in for UnityEngine.UI: graphics, selectables (Button, Toggle, Slider), ToggleGroup, the grid layout group,
 // and UnityEngine's Canvas and CanvasGroup. Interaction follows Unity's rules; Press() is the player's click.
 using System;
 using System.Collections.Generic;
@@ -37,15 +37,7 @@ namespace UnityEngine.UI
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
 
-        // Interactable unless a CanvasGroup on it or above says otherwise.
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            for (var t = transform; t != null; t = t.parent)
-                foreach (var g in t.GetComponents<CanvasGroup>())
-                    if (g.enabled && !g.interactable) return false;
-            return true;
-        }
+        public virtual bool IsInteractable() => m_Interactable;
 
         public virtual void Select()
         {
@@ -163,7 +155,6 @@ namespace UnityEngine.UI
             if (items.Count > 0) Place(items, r);
         }
         protected abstract void Place(List<Transform> items, Rect r);
-        protected static Vector2 Size(Transform t) => t is RectTransform rt ? rt.sizeDelta : Vector2.zero;
         protected static void Put(Transform t, Vector2 p)
         {
             if (t is RectTransform rt) rt.anchoredPosition = p; else t.localPosition = p;
@@ -194,32 +185,6 @@ namespace UnityEngine.UI
             }
         }
     }
-
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        [SerializeField] float m_Spacing;
-        public float spacing { get => m_Spacing; set => m_Spacing = value; }
-        protected void Place(List<Transform> items, Rect r, bool vertical)
-        {
-            float at = 0;
-            foreach (var t in items)
-            {
-                var s = Size(t);
-                Put(t, vertical ? new Vector2(0, r.y + r.height - at - s.y / 2) : new Vector2(r.x + at + s.x / 2, 0));
-                at += (vertical ? s.y : s.x) + spacing;
-            }
-        }
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override void Place(List<Transform> items, Rect r) => Place(items, r, false);
-    }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-        protected override void Place(List<Transform> items, Rect r) => Place(items, r, true);
-    }
 }
 
 // Canvas and CanvasGroup are in namespace UnityEngine, as in Unity's UI module.
@@ -234,12 +199,5 @@ namespace UnityEngine
         }
     }
 
-    public class CanvasGroup : Behaviour
-    {
-        [SerializeField] float m_Alpha = 1;
-        [SerializeField] bool m_Interactable = true, m_BlocksRaycasts = true;
-        public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
-    }
+    public class CanvasGroup : Behaviour { }
 }

@@ -15,13 +15,11 @@ public sealed class AnimationClip : Object
 public sealed class Animator : Behaviour
 {
     List<KeyValuePair<string, AnimationClip>> clips = new List<KeyValuePair<string, AnimationClip>>();
-    [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
     [System.NonSerialized] int playing;
 
     public void AddClip(string triggerOrBoolName, AnimationClip clip) => clips.Add(new KeyValuePair<string, AnimationClip>(triggerOrBoolName, clip));
     public void SetTrigger(string name) => Play(name);
-    public void SetBool(string name, bool value) { bools[name] = value; if (value) Play(name); }
-    public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+    public void SetBool(string name, bool value) { if (value) Play(name); }
 
     void Play(string name)
     {

@@ -104,8 +104,5 @@ public class Texture2D : Texture
 
 public class Sprite : Object
 {
-    public Texture2D texture { get; private set; }
     public Rect rect { get; private set; }
-    public Vector2 pivot { get; private set; }
-    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name ?? "" };
 }

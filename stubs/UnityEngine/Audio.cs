@@ -6,7 +6,6 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length { get; set; }
-        public static AudioClip Make(string name, float length) => new AudioClip { name = name, length = length };
     }
 
     public sealed class AudioSource : Behaviour
@@ -16,7 +15,6 @@ namespace UnityEngine
         public bool isPlaying => !Time.Reached(endTime) && isActiveAndEnabled;
         public void Play() { if (clip != null) Begin(clip); }
         public void PlayOneShot(AudioClip clip) { if (clip != null) Begin(clip); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) => PlayOneShot(clip);
         public void Stop() => endTime = -1;
         void Begin(AudioClip c)
         {

@@ -34,7 +34,6 @@ public sealed class GameObject : Object
     public bool activeSelf => active;
     public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
     internal bool InScene => !destroyed && !transform.root.gameObject.asset;
-    public bool CompareTag(string t) => tag == t;
 
     public void SetActive(bool value)
     {

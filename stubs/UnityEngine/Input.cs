@@ -5,21 +5,17 @@ namespace UnityEngine;
 
 public enum KeyCode
 {
-    None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-    Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-    A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+    Backspace = 8, Escape = 27,
 }
 
 public static class Input
 {
     static HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-    public static Vector3 mousePosition { get; set; }
     public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     public static void PressKey(KeyCode key) => queued.Add(key);
     internal static void BeginFrame() { down = queued; queued = new HashSet<KeyCode>(); }
     internal static void EndFrame() => down.Clear();
-    internal static void Reset() { queued.Clear(); down.Clear(); mousePosition = Vector3.zero; }
+    internal static void Reset() { queued.Clear(); down.Clear(); }
 }
 
 public enum CursorMode { Auto, ForceSoftware }

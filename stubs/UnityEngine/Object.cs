@@ -23,13 +23,10 @@ public class Object
     public override int GetHashCode() => id;
     public override string ToString() => $"{name} ({GetType().FullName})";
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, null);
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, null);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
+    public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
-    static Object Clone(Object original, Transform parent, bool stays, Vector3? pos, Quaternion? rot)
+    static Object Clone(Object original, Vector3? pos, Quaternion? rot)
     {
         if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
         var go = original as GameObject ?? (original as Component)?.gameObject;
@@ -46,7 +43,6 @@ public class Object
         foreach (var pair in map.ToList())
             if (pair.Key is Component c && !(c is Transform)) Serializer.CopyFields(c, pair.Value, map);
         root.name = go.name + "(Clone)";
-        if (parent != null) root.transform.SetParent(parent, stays);
         if (pos.HasValue) root.transform.position = pos.Value;
         if (rot.HasValue) root.transform.localRotation = rot.Value;
         if (root.activeInHierarchy) Engine.Activate(root);

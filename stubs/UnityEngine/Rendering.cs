@@ -3,10 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public sealed class Camera : Behaviour
-{
-    public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
-}
+public sealed class Camera : Behaviour { }
 
 public class Material : Object
 {
@@ -14,7 +11,6 @@ public class Material : Object
     Material() { }
     public Material(Material source) { name = source.name + " (Instance)"; foreach (var p in source.floats) floats[p.Key] = p.Value; }
     public void SetFloat(string name, float value) => floats[name] = value;
-    public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
 }
 
 public class Renderer : Component

@@ -17,7 +17,6 @@ public class Transform : Component, IEnumerable
     public Transform parent { get => parentT; set => SetParent(value, true); }
     public Transform root => parentT == null ? this : parentT.root;
     public bool IsChildOf(Transform parent) => this == parent || (parentT != null && parentT.IsChildOf(parent));
-    public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -62,8 +61,6 @@ public class Transform : Component, IEnumerable
         p.children.Remove(this);
         AttachTo(p, Math.Clamp(index, 0, p.children.Count));
     }
-    public void SetAsFirstSibling() => SetSiblingIndex(0);
-    public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
     public Transform Find(string n)
     {

@@ -10,7 +10,7 @@ namespace Zenject
 {
     public static class SceneContext
     {
-        public static DiContainer Run(IEnumerable<ScriptableObjectInstaller> settingsInstallers, IEnumerable<MonoInstaller> monoInstallers)
+        public static void Run(IEnumerable<ScriptableObjectInstaller> settingsInstallers, IEnumerable<MonoInstaller> monoInstallers)
         {
             Engine.Loading = true;
             var container = new DiContainer();
@@ -39,7 +39,6 @@ namespace Zenject
             var kernel = new GameObject("SceneContext").AddComponent<SceneKernel>();
             kernel.tickables = roots.OfType<ITickable>().ToList();
             kernel.fixedTickables = roots.OfType<IFixedTickable>().ToList();
-            return container;
         }
     }
 
