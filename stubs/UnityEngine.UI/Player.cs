@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -38,6 +39,7 @@ namespace UnityEngine
         // One command; returns what the player says ("" when it has nothing to say).
         public static string Execute(string line)
         {
+            string raw = line;
             line = line.Trim();
             if (line.Length == 0 || line[0] == '#') return "";
             var w = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
@@ -47,6 +49,8 @@ namespace UnityEngine
             int n = w.Length - 1, max = use.Count(c => c == ' '), min = cmd == "show" ? 0 : cmd == "type" ? 1 : max;
             if (n < min || n > max || (cmd != "type" && n == 2 && w[2].Any(char.IsWhiteSpace))) return "usage: " + use;
             string a = w.Length > 1 ? w[1] : null, b = w.Length > 2 ? w[2] : "";
+            // TEXT is typed as written after NAME and one space, spaces included.
+            if (cmd == "type") b = Regex.Match(raw, @"^\s*\S+\s+\S+ ?([^\r\n]*)").Groups[1].Value;
             try
             {
                 var said = Do(cmd, a, b) ?? "";
