@@ -45,9 +45,8 @@ public static class ActivityPrefabs
         // Interactive image: sources (under Sources) dragged onto targets (under Targets, named zoneIdentifier + id).
         var interactiveImage = Panel<ScenarioActivityInteractiveImage>("InteractiveImagePanel", "Sources");
         interactiveImage.targetParent = Host.Make("Targets", interactiveImage.transform).transform;
-        interactiveImage.messagePanel = Host.Make<InteractiveImageMessagePanel>("Message", interactiveImage.transform);
-        interactiveImage.messagePanel.messageText = Host.Text("MessageText", interactiveImage.messagePanel.transform);
-        interactiveImage.continueButton.interactable = false;
+        var message = Host.Make<InteractiveImageMessagePanel>("Message", interactiveImage.transform);
+        message.messageText = Host.Text("MessageText", message.transform);
         InteractivePiece("InteractiveImageItem", "Piece");
         InteractivePiece("InteractiveSource", "Source");
         InteractivePiece("InteractiveTarget", "Target");
@@ -150,8 +149,7 @@ public static class ActivityPrefabs
         bomb.timer = Timer(bomb.transform, bomb);
         bomb.bombDefuseWireManager = Host.Make<BombDefuseWireManager>("Wires", bomb.transform);
         bomb.bombDefuseWireManager.wiresParent = bomb.bombDefuseWireManager.transform;
-        var column = Item<BombDefuseColumn>("BombDefuseColumn");
-        column.itemParent = column.transform;
+        Item<BombDefuseColumn>("BombDefuseColumn");
         var bombItem = Item<BombDefuseItem>("BombDefuseItem");
         bombItem.button = bombItem.gameObject.AddComponent<Button>();
         bombItem.itemImage = bombItem.gameObject.AddComponent<Image>();
@@ -168,12 +166,12 @@ public static class ActivityPrefabs
         // Jigsaw puzzle: pieces in the tray dragged into the slots, within the time.
         var jigsaw = Panel<TaskJigsawPuzzle>("JigsawPuzzlePanel", "Tray");
         jigsaw.dropZoneParent = Host.Make("Slots", jigsaw.transform).transform;
-        jigsaw.timer = Timer(jigsaw.transform, jigsaw);
+        Timer(jigsaw.transform, jigsaw);
         var piece = Item<JigsawPuzzleItem>("JigsawPuzzleItem");
-        piece.image = piece.gameObject.AddComponent<Image>();
-        piece.itemText = Host.Text("Piece", piece.transform);
+        piece.gameObject.AddComponent<Image>();
+        Host.Text("Piece", piece.transform);
         var slot = Item<JigsawPuzzleDropZone>("JigsawPuzzleSlot");
-        slot.image = slot.gameObject.AddComponent<Image>();
+        slot.gameObject.AddComponent<Image>();
         Host.Text("Place", slot.transform, "____");
     }
 
@@ -213,7 +211,7 @@ public static class ActivityPrefabs
     static void InteractivePiece(string name, string part)
     {
         var item = Item<InteractiveImageItem>(name);
-        item.itemImage = item.gameObject.AddComponent<Image>();
+        item.gameObject.AddComponent<Image>();
         item.itemText = Host.Text(part, item.transform);
     }
 

@@ -28,6 +28,8 @@ public class ScenarioActivityInteractiveImage : ScenarioActivityAny
     public void Construct(InteractiveImageItem.Factory interactiveImageItemFactory)
     {
         this.interactiveImageItemFactory = interactiveImageItemFactory;
+        // Continue waits for the first source placed on a target.
+        SetContinueButton(false);
     }
 
     void Awake()

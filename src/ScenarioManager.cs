@@ -333,8 +333,8 @@ public class ScenarioManager : MonoBehaviour
         }
         TaskList tasklist = taskManager.ReturnTaskListByDescription(description);
         List<TaskType> challengeTaskTypes = taskManager.settings.challengeSets.Where(item => item.challengeType != ChallengeType.Task).Select(item => item.taskType).ToList();
-        // Keeps the tasks whose type has a challenge set, in task list order; one task is kept
-        // once for each challenge set that has its type.
+        // Keeps the tasks whose type has a challenge set that is not of type Task, in task list
+        // order; one task is kept once for each such challenge set that has its type.
         List<Task> tasks = tasklist.tasks.Join(challengeTaskTypes, o => o.taskType, id => id, (o, id) => o).ToList();
 
         if (debugON)

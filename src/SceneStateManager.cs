@@ -221,6 +221,9 @@ public class SceneStateManager : ITickable, IFixedTickable, IInitializable
     {
         bobo.SetInteraction(enable);
         easterEggs.ForEach(e => e.SetInteraction(enable));
-        if (enable) easterEggs.ForEach(e => e.SetCard(albumcollection.ReturnCardByName(e.SpecialCardName)));
+        if (enable)
+        {
+            easterEggs.ForEach(e => e.SetCard(albumcollection.ReturnCardByName(e.SpecialCardName)));
+        }
     }
 }
