@@ -5,7 +5,7 @@ using System;
 using Zenject;
 
 /// <summary>
-/// One labelled end of a wire in the matching puzzle, showing text or a sprite for its column's
+/// One labelled end of a wire in the matching puzzle, showing text, a sprite or both for its column's
 /// side.
 /// </summary>
 public class BombDefuseItem : ActivityItem {
@@ -93,8 +93,12 @@ public class BombDefuseItem : ActivityItem {
 
 	void UpdateStem(StemType stemType)
 	{
-		if (stemType == StemType.Text) {
+		if (stemType == StemType.Text || stemType == StemType.Both) {
 			InitText (bombDefuseColumn, taskBombDefuse, text, side);
+			// Both shows its sprite beside the label.
+			if (stemType == StemType.Both) {
+				UpdateSprite (sprite);
+			}
 		} else if (stemType == StemType.Image) {
 			InitImage(bombDefuseColumn, taskBombDefuse,sprite, side);
 			itemText.enabled = false;
@@ -118,8 +122,7 @@ public class BombDefuseItem : ActivityItem {
 
 	StemType CheckMatchType(string txt, Sprite sprite)
 	{
-		// A sprite with text counts as Both, which UpdateStem does not handle, so neither stem
-		// is initialised.
+		// A sprite with text counts as Both, which UpdateStem initialises as text with the sprite.
 		return sprite == null ? StemType.Text : string.IsNullOrEmpty (txt) ? StemType.Image : StemType.Both;
 	}
 
@@ -169,8 +172,8 @@ public class BombDefuseItem : ActivityItem {
 			return;
 		
 		// Hiding stores the shown label in text, so a later show restores that prefixed label
-		// rather than the raw text.
-		text = enable ? text : itemText.text;
+		// rather than the raw text. A label already hidden is not stored over it.
+		text = enable || itemText.text == string.Empty ? text : itemText.text;
 		itemText.text = enable ? text : string.Empty;
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Zenject;
 
 /// <summary>
-/// One entry in a matching column. It shows either text or an image and remembers the item it was
+/// One entry in a matching column. It shows text, an image or both, and remembers the item it was
 /// last connected to.
 /// </summary>
 public class MatchingItem : ActivityItem
@@ -70,9 +70,14 @@ public class MatchingItem : ActivityItem
 
     private void UpdateStem(StemType stemType)
     {
-        if (stemType == StemType.Text)
+        if (stemType == StemType.Text || stemType == StemType.Both)
         {
             InitText(matchingColumn, taskMatching, text, side);
+            // Both shows its sprite beside the label.
+            if (stemType == StemType.Both)
+            {
+                UpdateSprite(sprite);
+            }
         }
         else if (stemType == StemType.Image)
         {
@@ -121,6 +126,11 @@ public class MatchingItem : ActivityItem
 
     public void ClearConnectedItem()
     {
+        // The item it was dragged onto drops the match too, unless another item matched it since.
+        if (connectedItem != null && connectedItem.matchedId == info.id)
+        {
+            connectedItem.matchedId = -1;
+        }
         connectedItem = null;
         matchedId = -1;
     }

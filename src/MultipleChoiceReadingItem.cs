@@ -115,9 +115,8 @@ public class MultipleChoiceReadingItem : ActivityItem
             return false;
         }
 
-        // True when every correct sub-item is selected. Additional selected sub-items do not
-        // change the result.
-        return correctItems.Intersect(selectedItems).Count() == correctItems.Count;
+        // True when every correct sub-item is selected and no other.
+        return correctItems.Intersect(selectedItems).Count() == correctItems.Count && selectedItems.Count == correctItems.Count;
     }
 
     public List<MultipleChoiceReadingSubItem> ReturnSelectedSubItems()

@@ -77,6 +77,26 @@ public class SlidingManager : MonoBehaviour
 	{
 		Tools.ShuffleListSimple(parts);
 
+		// A slide swaps the hidden tile with a neighbour, so only an order whose swap count from
+		// the current one has the parity of the hidden tile's moves can be slid back. Otherwise
+		// two shown tiles trade places.
+		int swaps = 0;
+		for (int i = 0; i < parts.Count; i++)
+		{
+			for (int j = i + 1; j < parts.Count; j++)
+			{
+				swaps += parts[i].transform.GetSiblingIndex() > parts[j].transform.GetSiblingIndex() ? 1 : 0;
+			}
+		}
+		int columns = gridLayoutGroup.constraintCount, from = hiddenPart.transform.GetSiblingIndex(), to = parts.IndexOf(hiddenPart);
+		if ((swaps + Math.Abs(from / columns - to / columns) + Math.Abs(from % columns - to % columns)) % 2 == 1)
+		{
+			int first = to == 0 ? 1 : 0, second = to <= 1 ? 2 : 1;
+			SlidingHandler part = parts[first];
+			parts[first] = parts[second];
+			parts[second] = part;
+		}
+
 		for (int i = 0; i < parts.Count; i++)
 		{
 			parts[i].transform.SetSiblingIndex(i);
@@ -95,7 +115,8 @@ public class SlidingManager : MonoBehaviour
 	{
 		int counter = slidingHandler.transform.GetSiblingIndex();
 
-		if (PartCanMove(counter))
+		// While a swap is still moving, the hidden tile's index is not yet its new one.
+		if (!hiddenPart.moving && PartCanMove(counter))
 		{
 			if (taskSlidingPuzzle.scenarioManager.debugON)
 			{

@@ -85,9 +85,8 @@ public class TaskCorrectChoiceImage : ScenarioActivityAny
 			DebugMessage();
 		}
 
-		// Passes when every correct item is selected. Extra wrong selections are not penalised,
-		// and with no correct items the check always passes.
-		bool isEqual = ReturnSelectedItems().Intersect(ReturnCorrectItems()).Count() == ReturnCorrectItems().Count;
+		// Passes when every correct item is selected and no wrong one.
+		bool isEqual = ReturnSelectedItems().Intersect(ReturnCorrectItems()).Count() == ReturnCorrectItems().Count && ReturnSelectedItems().Count == ReturnCorrectItems().Count;
 		ReportAnswer(isEqual);
 		ContinueDialog();
 	}

@@ -150,7 +150,8 @@ public class TaskMatching : ScenarioActivityAny
             return;
         }
 
-        // Matches are made only across sides, and only the dragged item stores the match.
+        // Matches are made only across sides. The dragged item keeps the line, and both items
+        // store the other's id, so a left item dragged onto is matched too.
         if (currentMatchingItem != matchingItem && currentMatchingItem.side != matchingItem.side)
         {
             MatchItems(currentMatchingItem, matchingItem);
@@ -164,6 +165,7 @@ public class TaskMatching : ScenarioActivityAny
     {
         matchingItemA.MatchWithItem(matchingItemB);
         matchingItemA.matchedId = matchingItemB.info.id;           
+        matchingItemB.matchedId = matchingItemA.info.id;
     }
 
     public void ShowMathingLines(bool enable)

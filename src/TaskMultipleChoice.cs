@@ -112,10 +112,9 @@ public class TaskMultipleChoice : ScenarioActivityAny
             DebugMessage(selectedItems, correctItems);
         }
 
-        // Passes when every correct option is selected. Extra wrong selections do not fail it:
-        // with correct {B} and selected {A, B}, 1 ≥ 1 gives true. With no correct options it
-        // always passes.
-        ReportAnswer(finalItems.Count >= correctItems.Count);
+        // Passes when every correct option is selected and no wrong one: with correct {B} and
+        // selected {A, B}, the extra A gives false.
+        ReportAnswer(finalItems.Count >= correctItems.Count && finalItems.Count == selectedItems.Count);
         ContinueDialog();
     }
 

@@ -153,9 +153,9 @@ public class TaskMultipleChoiceReading : ScenarioActivityAny
 		{
 			// Every piece except the last is followed by a bold gap number and the gap text. For
 			// example, ["A", "B", "C"] with gap "___" gives "A <b>1)</b> ___ B <b>2)</b> ___ C".
-			// Pieces are compared by value, so a piece whose text equals the last piece also gets
-			// no gap.
-			stemText.text += (!txt.Equals(txtList.Last()) ? txt + " <b>" + ++counter + ")</b> " + gapText + " " : txt);
+			// The counter is the piece's index, so a piece with the same text as the last still
+			// gets its gap.
+			stemText.text += (counter < txtList.Count - 1 ? txt + " <b>" + ++counter + ")</b> " + gapText + " " : txt);
 		}
 	}
 

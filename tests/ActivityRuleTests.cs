@@ -4,10 +4,10 @@ using Xunit;
 public class ActivityRuleTests : ScenarioTest
 {
     // Each activity's answer check, played as card 1's only task: right collects the card, wrong is one mistake.
-    // Multiple choice with several correct options counts an extra wrong one beside them as right.
+    // Multiple choice with several correct options counts an extra wrong one beside them as wrong.
     [Theory]
     [InlineData(0, "mc1", "click Picture#2", false)]
-    [InlineData(0, "mc2", "click Choice#1;click Choice#2;click Choice#3", true)]
+    [InlineData(0, "mc2", "click Choice#1;click Choice#2;click Choice#3", false)]
     [InlineData(0, "mc2", "click Choice#1", false)]
     [InlineData(2, "cci1", "click Choice#1", false)]
     [InlineData(3, "ii1", "drag Source#1 Zone2;drag Source#1 Zone1", false)]
@@ -43,6 +43,38 @@ public class ActivityRuleTests : ScenarioTest
         Do(commands.Split(';'));
         Do("click Continue");
         Assert.Equal(OneMistake, Outcome());
+    }
+
+    // An item with both text and a sprite shows both and can be dropped on. With the right column the one dragged,
+    // each left item still holds the id of the right item dropped on it.
+    [Fact]
+    public void MatchingShowsTextWithASpriteAndTakesDragsFromTheRightColumn()
+    {
+        PlayOnly(5, "match1", ("ScenariosSettingsInstaller", "\"shuffleItems\": true", "\"shuffleItems\": false"),
+            ("ScenariosSettingsInstaller", "{ \"id\": 0, \"text\": \"Oak\" }", "{ \"id\": 0, \"text\": \"Oak\", \"sprite\": \"acorn\" }"),
+            ("ScenariosSettingsInstaller", "\"A\", \"separatorString\": \") \", \"interactable\": true", "\"A\", \"separatorString\": \") \", \"interactable\": false"),
+            ("ScenariosSettingsInstaller", "\"1\", \"separatorString\": \") \", \"interactable\": false", "\"1\", \"separatorString\": \") \", \"interactable\": true"));
+        Assert.Equal("image acorn  \"<b>A) </b>Oak\"", Parts("LeftColumn", "Match").First());
+        Do("drag Match#4 Match#1", "drag Match#5 Match#2", "drag Match#6 Match#3", "click Continue");
+        Assert.Equal(Collected, Outcome());
+    }
+
+    // A wire end with both text and a sprite shows both, and the bomb is built.
+    [Fact]
+    public void BombItemShowsTextWithASprite()
+    {
+        PlayOnly(12, "bomb1", ("ScenariosSettingsInstaller", "\"texts\": [\"Iron nail\", \"sticks\"]", "\"texts\": [\"Iron nail\", \"sticks\"], \"sprites\": [\"acorn\", null]"));
+        Assert.Equal("button (disabled)  image acorn", Parts("Columns", "BombDefuseItem(Clone)").First());
+        Assert.Equal("A. Iron nail", Texts("Columns", "Label").First());
+    }
+
+    // A stem piece with the same text as the last one still gets its numbered gap.
+    [Fact]
+    public void ReadingNumbersAGapAfterAPieceLikeTheLast()
+    {
+        PlayOnly(9, "read1", ("ScenariosSettingsInstaller", "[\"The Sun warms the river and its water\"", "[\", and then it falls back as rain.\""));
+        Assert.Equal(", and then it falls back as rain. <b>1)</b> ____ into the air. High in the sky the water cools and makes <b>2)</b> ____ , and then it falls back as rain.",
+            Texts("Stem", "StemText").Single());
     }
 
     // A set with hideDrops hides a source dropped on a target.

@@ -312,6 +312,11 @@ public class ScenarioJobTests : ScenarioTest
         Assert.Equal(board[hidden ^ 1], Board()[hidden]);
         Assert.Equal(board[hidden], Board()[hidden ^ 1]);
         Solve();
+        for (int deal = 0; deal < 9; deal++)
+        {
+            Do("click Shuffle");
+            Solve();
+        }
         Do("click Continue");
         Assert.Equal(Collected, Outcome());
     }
@@ -363,21 +368,14 @@ public class ScenarioJobTests : ScenarioTest
     }
 
     /// <summary>
-    /// Moves the hidden tile round the 2x2 board (at most 12 moves run through every order it can reach), and
-    /// shuffles again when the order it was dealt cannot be solved.
+    /// Moves the hidden tile round the 2x2 board: at most 12 moves run through every order it can reach, so a dealt
+    /// order that cannot be slid back fails.
     /// </summary>
     void Solve()
     {
         int[] next = { 1, 3, 0, 2 };
-        for (int tries = 0; tries < 50; tries++)
-        {
-            for (int move = 0; move < 12; move++)
-            {
-                if (Solved()) return;
-                Do($"click Tile#{next[Array.FindIndex(Board(), t => t.EndsWith("hidden"))] + 1}");
-            }
-            Do("click Shuffle");
-        }
-        Assert.Fail("the sliding puzzle was not solved");
+        for (int move = 0; move < 12 && !Solved(); move++)
+            Do($"click Tile#{next[Array.FindIndex(Board(), t => t.EndsWith("hidden"))] + 1}");
+        Assert.True(Solved(), "the sliding puzzle was not solved");
     }
 }
