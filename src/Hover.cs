@@ -29,14 +29,15 @@ public class Hover : MonoBehaviour {
 	private Direction direction;
 
 	/// <summary>
-	/// Recomputed every frame so a moving anchor is followed. With no anchor the object anchors to
-	/// itself, so the targets drift with it.
+	/// Recomputed every frame so a moving anchor is followed. With no anchor, one is made where the
+	/// object stands, so the targets stay put.
 	/// </summary>
 	void UpdateAnchorPoint()
 	{
 		if(anchorPoint == null)
 		{
-			anchorPoint = transform;
+			anchorPoint = new GameObject(name + " Anchor").transform;
+			anchorPoint.position = transform.position;
 		}
 
 		// Only the chosen axis is offset; the other axis keeps the current position. Example:

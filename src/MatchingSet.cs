@@ -12,8 +12,8 @@ public class MatchingSet : ActivityItemSet
     public MatchingSet(MatchingSet matchingSet)
     {
         this.preMatchItems = matchingSet.preMatchItems;
-        // A new list holding the same column entries. shuffleItems is not copied and keeps its
-        // default false.
+        this.shuffleItems = matchingSet.shuffleItems;
+        // A new list holding the same column entries.
         this.matchingColumns = matchingSet.matchingColumns.ToList();       
         this.description = matchingSet.description;
     }

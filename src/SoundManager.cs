@@ -40,8 +40,8 @@ public class SoundManager : IInitializable
             MusicMuted = musicMuted;
             MusicVolume = musicVolume;
 
-            SFXMuted = musicMuted;
-            SFXVolume = musicVolume;
+            SFXMuted = sfxMuted;
+            SFXVolume = sfxVolume;
 
             VOMuted = voMuted;
             VOVolume = voVolume;

@@ -247,7 +247,8 @@ public class Timer : MonoBehaviour
         }
         else
         {
-            secs = GetTime() + totalSecs;
+            // Counting up from the full time, the elapsed time is the count less the full time.
+            secs = totalSecs - GetTime();
         }
         return FormatTimerText(GetMins(secs), GetSecs(secs));
     }

@@ -233,7 +233,9 @@ public class AlbumJobTests : AlbumTest
         Do("click Pen", "click Pen", "click Pen", "wait 2");
         Assert.Equal(new[] { "Golden Pen" }, Titles("FrontTransform"));
         Assert.Contains("CardSpecialPanel", Show("Menu"));
-        Do("click Close", "wait 1", "press Plant", "wait 1.5", "release Plant", "wait 2");
+        Do("click Close", "wait 1", "press Plant", "release Plant", "wait 2");
+        Assert.Equal(new[] { 7 }, Collected());
+        Do("press Plant", "wait 1.5", "release Plant", "wait 2");
         Assert.Equal(new[] { "Desk Plant" }, Titles("FrontTransform"));
         Do("click Close", "wait 1", "click Coffee", "click Coffee", "click Coffee", "wait 0.5", "click Coffee", "click Coffee", "click Coffee", "wait 2");
         Assert.Equal(new[] { "Coffee Cup" }, Titles("FrontTransform"));
