@@ -115,8 +115,9 @@ public class MultipleChoiceReadingItem : ActivityItem
             return false;
         }
 
-        // True when every correct sub-item is selected and no other.
-        return correctItems.Intersect(selectedItems).Count() == correctItems.Count && selectedItems.Count == correctItems.Count;
+        // True when every correct sub-item is selected and no other. Both lists keep the sub-items'
+        // order, so they are equal exactly then.
+        return correctItems.SequenceEqual(selectedItems);
     }
 
     public List<MultipleChoiceReadingSubItem> ReturnSelectedSubItems()

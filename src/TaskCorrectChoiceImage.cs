@@ -85,8 +85,9 @@ public class TaskCorrectChoiceImage : ScenarioActivityAny
 			DebugMessage();
 		}
 
-		// Passes when every correct item is selected and no wrong one.
-		bool isEqual = ReturnSelectedItems().Intersect(ReturnCorrectItems()).Count() == ReturnCorrectItems().Count && ReturnSelectedItems().Count == ReturnCorrectItems().Count;
+		// Passes when every correct item is selected and no wrong one. Both lists keep the items'
+		// order, so they are equal exactly then.
+		bool isEqual = ReturnSelectedItems().SequenceEqual(ReturnCorrectItems());
 		ReportAnswer(isEqual);
 		ContinueDialog();
 	}
