@@ -136,14 +136,14 @@ public class CardUI : MonoBehaviour
         }
     }
 
-    public string StringOrDefault(string A, string B)
+    public string StringOrDefault(string value, string fallback)
     {
-        return string.IsNullOrEmpty(A) ? B : A;
+        return string.IsNullOrEmpty(value) ? fallback : value;
     }
 
-    public Sprite SpriteOrDefault(Sprite A, Sprite B)
+    public Sprite SpriteOrDefault(Sprite value, Sprite fallback)
     {
-        return A != null ? A : B;
+        return value != null ? value : fallback;
     }
 
     private void CheckReferences()

@@ -96,7 +96,7 @@ public class Collection
     /// Appends the current list of cards `times` more times, so 5 cards with times 2 become 15.
     /// This must run before Init, or the save check fails.
     /// </summary>
-    public void MupliplyCardSet(int times)
+    public void MultiplyCardSet(int times)
     {
         List<Card.Settings> copyOfCardSettings = _cardsSettings.ToList();
 
@@ -137,30 +137,17 @@ public class Collection
     {
         ActiveCards = new List<Card>();
         
-        bool firstIteration;
-
-        if (category == string.Empty)
-            firstIteration = true;
-        else
-            firstIteration = false;
+        bool anyCategory = category == string.Empty;
 
         foreach (var card in _cards)
         {
             var isSpecialAndIsCollected = card.Category == "Special" && card.Collected;
 
-            bool isSpecial;
-            if (card.Category == "Special")
-            {
-                isSpecial = true;
-            }
-            else
-            {
-                isSpecial = false;
-            }
+            bool isSpecial = card.Category == "Special";
 
             if (collectedFilter == FilterType.All)
             {
-                if ((firstIteration & !isSpecial) || (firstIteration && isSpecialAndIsCollected))
+                if ((anyCategory & !isSpecial) || (anyCategory && isSpecialAndIsCollected))
                     ActiveCards.Add(card);                
                 
                 else if (category == card.Category)
@@ -172,7 +159,7 @@ public class Collection
                 // NotCollected matches cards that are not collected.
                 var collectedCondition = card.Collected == (collectedFilter == FilterType.Collected);
 
-                if ((firstIteration & !isSpecial) || (firstIteration && isSpecialAndIsCollected))
+                if ((anyCategory & !isSpecial) || (anyCategory && isSpecialAndIsCollected))
                 {
                     if (collectedCondition)
                     {
@@ -201,8 +188,7 @@ public class Collection
 
     public Album.PageCards GetCardsForPage(Album.PageIndeces pageIndeces)
     {
-        var pageCards = new Album.PageCards(GetCardsForPage(pageIndeces.Left), GetCardsForPage(pageIndeces.Right));
-        return pageCards;
+        return new Album.PageCards(GetCardsForPage(pageIndeces.Left), GetCardsForPage(pageIndeces.Right));
     }
 
     public void ReturnCards(List<Card> cards)
@@ -229,11 +215,11 @@ public class Collection
         return _saveUtillity.Load<SaveData>(SaveFileType.Collection);
     }
 
-    public Card ReturnCardByIndex(int cardIndex)
+    public Card ReturnCardByCollectorsNumber(int collectorsNumber)
     {
         // Looks a card up by its collector number, not by list index; this returns null if none
         // matches.
-        return _cards.FirstOrDefault(c => c.CollectorsNumber == cardIndex);
+        return _cards.FirstOrDefault(c => c.CollectorsNumber == collectorsNumber);
     }
 
     public Card ReturnCardByName(string cardName)

@@ -91,11 +91,11 @@ public class FilterManager : IInitializable
     {
         public List<CardCategorySet> cardCategorySets = new List<CardCategorySet>();
 
-        public CardCategorySet ReturnCardCategorySet(FilterSelector.Settings filterSelectorsettings)
+        public CardCategorySet ReturnCardCategorySet(FilterSelector.Settings filterSelectorSettings)
         {
             // SingleOrDefault throws if two sets share the same type and description, so each pair
             // must be unique.
-            return cardCategorySets.SingleOrDefault(set => set.filterSelectoryType == filterSelectorsettings.filterSelectoryType && set.description == filterSelectorsettings.description);
+            return cardCategorySets.SingleOrDefault(set => set.filterSelectoryType == filterSelectorSettings.filterSelectoryType && set.description == filterSelectorSettings.description);
         }
     }
 }

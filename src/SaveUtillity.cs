@@ -76,13 +76,6 @@ public class SaveUtillity
 
         string content = File.ReadAllText(path);
 
-        T savedData = JsonUtility.FromJson<T>(content);
-
-        if (savedData == null)
-        {
-            return default(T);
-        }
-
-        return savedData;
+        return JsonUtility.FromJson<T>(content);
     }
 }

@@ -11,12 +11,12 @@ public class SceneStateHelp : SceneStateAny
         public string menuPanelHelpDescription;
     }
 
-    private readonly Settings ssettings;
+    private readonly Settings _settings;
 
     [Zenject.Inject]
     public SceneStateHelp(SceneStateManager stateManager, Settings settings) : base(stateManager)
     {
-        ssettings = settings;
+        _settings = settings;
     }
 
     /// <summary>
@@ -24,7 +24,7 @@ public class SceneStateHelp : SceneStateAny
     /// </summary>
     public override void OnStateEnter()
     {
-        menuManager.ActivatePanel(ssettings.menuPanelHelpDescription);
+        menuManager.ActivatePanel(_settings.menuPanelHelpDescription);
         _stateManager.SetEasterEggsInteraction(false);
     }
 
