@@ -39,11 +39,10 @@ public class ConversationManager : MonoBehaviour
     {
         // Only the initial database is searched, so conversations added at runtime are not found
         // here.
-        Conversation conversation = dialogueSystemController.initialDatabase.conversations.FirstOrDefault(c => c.Description == conversationDescription);
-        return conversation == null ? false : true;
+        return dialogueSystemController.initialDatabase.conversations.FirstOrDefault(c => c.Description == conversationDescription) != null;
     }
 
-    public void SetiVariableBool(DialogVariableBool dialogVariable)
+    public void SetVariableBool(DialogVariableBool dialogVariable)
     {
         DialogueLua.SetVariable(dialogVariable.name, dialogVariable.value);
     }
@@ -53,7 +52,7 @@ public class ConversationManager : MonoBehaviour
         // Throws if no conversation has this description, since Title is read on the lookup
         // result; callers are expected to check HasConversation first. The conversation starts
         // at once.
-        conversationTrigger.conversation = ReturnConversationTitleByDescription(conversationDescription).Title;
+        conversationTrigger.conversation = ReturnConversationByDescription(conversationDescription).Title;
         conversationTrigger.OnUse();
     }
 
@@ -65,10 +64,9 @@ public class ConversationManager : MonoBehaviour
     /// Returns null when no conversation matches; the first match wins if several share a
     /// description.
     /// </summary>
-    Conversation ReturnConversationTitleByDescription(string description)
+    Conversation ReturnConversationByDescription(string description)
     {
-        Conversation conversation = dialogueSystemController.initialDatabase.conversations.FirstOrDefault(c => c.Description == description.ToString());
-        return conversation;
+        return dialogueSystemController.initialDatabase.conversations.FirstOrDefault(c => c.Description == description);
     }
 
     public void CreateMultipleChoice(string description)

@@ -168,17 +168,17 @@ public class ScenarioManager : MonoBehaviour
         categoryTextSet = settings.ReturnCategoryTextSetByDescription(settings.selectedCategoryTextSet);
         // Passes the mode to Lua before the conversation starts, so dialogue conditions can read
         // it.
-        conversationManager.SetiVariableBool(new DialogVariableBool("dialogSystemON", dialogueSystemON));
+        conversationManager.SetVariableBool(new DialogVariableBool("dialogSystemON", dialogueSystemON));
         allowInput = true;
 
         if (dialogueSystemON)
         {
             CheckTestOption("test");
-            conversationManager.SetConversationTrigger(cardNumber.ToString());
+            conversationManager.SetConversationTrigger(cardNumber);
         }
         else
         {
-            progressManager.Init(cardNumber.ToString());
+            progressManager.Init(cardNumber);
             progressManager.NextTask();
         }
     }
@@ -210,10 +210,10 @@ public class ScenarioManager : MonoBehaviour
         }
         // Each call increases taskCounter or challengeCounter. A lone challenge gets no number;
         // with two challenges the labels are 1 and 2.
-        currentTaskTxt.text += "<b>" + categoryTextSet.ReturnCategoryText(challengeType == ChallengeType.Task ? "task" : "challenge", categoryTextSet.taskTexts) + " " + (challengeType == ChallengeType.Task ? IncimentValueToString(ref taskCounter) : challengeNames.Count == 1 ? string.Empty : IncimentValueToString(ref challengeCounter)) + "</b>";
+        currentTaskTxt.text += "<b>" + categoryTextSet.ReturnCategoryText(challengeType == ChallengeType.Task ? "task" : "challenge", categoryTextSet.taskTexts) + " " + (challengeType == ChallengeType.Task ? IncrementValueToString(ref taskCounter) : challengeNames.Count == 1 ? string.Empty : IncrementValueToString(ref challengeCounter)) + "</b>";
     }
 
-    string IncimentValueToString(ref int value)
+    string IncrementValueToString(ref int value)
     {
         value += 1;
         return value.ToString();
@@ -287,7 +287,7 @@ public class ScenarioManager : MonoBehaviour
         if (taskManager.ReturnCurrentTaskType() == TaskType.Matching)
         {
             TaskMatching currentTask = (TaskMatching)taskManager.currentActivity;
-            currentTask.ShowMathingLines(enable);
+            currentTask.ShowMatchingLines(enable);
         }
     }
 
@@ -331,11 +331,11 @@ public class ScenarioManager : MonoBehaviour
         {
             return new List<string>();
         }
-        TaskList tasklist = taskManager.ReturnTaskListByDescription(description);
+        TaskList taskList = taskManager.ReturnTaskListByDescription(description);
         List<TaskType> challengeTaskTypes = taskManager.settings.challengeSets.Where(item => item.challengeType != ChallengeType.Task).Select(item => item.taskType).ToList();
         // Keeps the tasks whose type has a challenge set that is not of type Task, in task list
         // order; one task is kept once for each such challenge set that has its type.
-        List<Task> tasks = tasklist.tasks.Join(challengeTaskTypes, o => o.taskType, id => id, (o, id) => o).ToList();
+        List<Task> tasks = taskList.tasks.Join(challengeTaskTypes, task => task.taskType, taskType => taskType, (task, taskType) => task).ToList();
 
         if (debugON)
         {
@@ -357,7 +357,7 @@ public class ScenarioManager : MonoBehaviour
         DialogVariableBool testVariable = scenariosInstallerSettings.dialogVariables.FirstOrDefault(dialogVariable => dialogVariable.name == variableName);
         if (testVariable != null)
         {
-            conversationManager.SetiVariableBool(testVariable);
+            conversationManager.SetVariableBool(testVariable);
         }
     }
 

@@ -33,7 +33,7 @@ public class SceneStateScenario : SceneStateAny
         [Inject(Id = "menuImage")] Image menuImage,
         [Inject(Id = "blurImage")] Image blurImage,
         [Inject(Id = "scenarioMenu")] RectTransform scenarioMenu,
-        [Inject(Id = "scenarioText")] TextMeshProUGUI scenariotext,
+        [Inject(Id = "scenarioText")] TextMeshProUGUI scenarioText,
         [Inject(Id = "hoverParticles")] Transform hoverParticles,
         [Inject(Id = "unlockedParticles")] Transform unlockedParticles,
         [Inject(Id = "sfx")] AudioSource audioSource, Card.Settings.Audio audioClips,
@@ -45,7 +45,7 @@ public class SceneStateScenario : SceneStateAny
         _blurImage = blurImage;
         _scenarioMenu = scenarioMenu.gameObject;
         settingsMenu = scenarioMenu;
-        _scenarioText = scenariotext;
+        _scenarioText = scenarioText;
         _hoverParticles = hoverParticles.gameObject;
         _unlockedParticles = unlockedParticles.gameObject;
         _audioSource = audioSource;

@@ -38,7 +38,7 @@ public class TaskManager : MonoBehaviour
     TaskMatching.Factory taskMatchingFactory;
     ScenarioActivityDownload.Factory scenarioActivityDownloadFactory;
     TaskTrueFalse.Factory taskTrueFalseFactory;
-    TaskCorrectChoiceImage.Factory TaskCorrectChoiceImageFactory;
+    TaskCorrectChoiceImage.Factory taskCorrectChoiceImageFactory;
     TaskInputText.Factory taskInputTextFactory;
     TaskMultipleChoiceReading.Factory taskMultipleChoiceReadingFactory;
     TaskFillGap.Factory taskFillGapFactory;
@@ -47,7 +47,7 @@ public class TaskManager : MonoBehaviour
     TaskJigsawPuzzle.Factory taskJigsawPuzzleFactory;
 
     Camera dialogCamera;
-    NpcConversation npcConveration;
+    NpcConversation npcConversation;
     AudioSource sfxSource;
 
 
@@ -67,7 +67,7 @@ public class TaskManager : MonoBehaviour
     TaskMatching.Factory taskMatchingFactory,
     ScenarioActivityDownload.Factory scenarioActivityDownloadFactory,
     TaskTrueFalse.Factory taskTrueFalseFactory,
-    TaskCorrectChoiceImage.Factory TaskCorrectChoiceImageFactory,
+    TaskCorrectChoiceImage.Factory taskCorrectChoiceImageFactory,
     TaskInputText.Factory taskInputTextFactory,
     TaskMultipleChoiceReading.Factory taskMultipleChoiceReadingFactory,
     TaskFillGap.Factory taskFillGapFactory,
@@ -75,7 +75,7 @@ public class TaskManager : MonoBehaviour
     TaskBombDefuse.Factory taskBombDefuseFactory,
     TaskJigsawPuzzle.Factory jigsawPuzzleFactory,
     [Inject(Id = "dialog")] Camera dialogCamera,
-    [Inject(Id = "BoboScenarios")] NpcConversation npcConveration,
+    [Inject(Id = "BoboScenarios")] NpcConversation npcConversation,
     [Inject(Id = "sfx")] AudioSource sfxSource
     )
     {
@@ -92,7 +92,7 @@ public class TaskManager : MonoBehaviour
         this.taskMatchingFactory = taskMatchingFactory;
         this.scenarioActivityDownloadFactory = scenarioActivityDownloadFactory;
         this.taskTrueFalseFactory = taskTrueFalseFactory;
-        this.TaskCorrectChoiceImageFactory = TaskCorrectChoiceImageFactory;
+        this.taskCorrectChoiceImageFactory = taskCorrectChoiceImageFactory;
         this.taskInputTextFactory = taskInputTextFactory;
         this.taskMultipleChoiceReadingFactory = taskMultipleChoiceReadingFactory;
         this.taskFillGapFactory = taskFillGapFactory;
@@ -101,7 +101,7 @@ public class TaskManager : MonoBehaviour
         this.taskJigsawPuzzleFactory = jigsawPuzzleFactory;
 
         this.dialogCamera = dialogCamera;
-        this.npcConveration = npcConveration;
+        this.npcConversation = npcConversation;
         this.sfxSource = sfxSource;
 
     }
@@ -192,9 +192,7 @@ public class TaskManager : MonoBehaviour
     void UpdateTaskTextReplace(Task task, bool typeWriterEffect, string replacementString, string newValue)
     {
 
-        string s = task.message;
-
-        s = s.Replace(replacementString, newValue);
+        string message = task.message.Replace(replacementString, newValue);
 
         if (typeWriterEffect)
         {
@@ -203,7 +201,7 @@ public class TaskManager : MonoBehaviour
 
         }
 
-        taskText.text = s;
+        taskText.text = message;
     }
 
     public void UpdateTaskIcon(ChallengeSet challengeSet)
@@ -424,7 +422,7 @@ public class TaskManager : MonoBehaviour
             return;
         }
 
-        TaskCorrectChoiceImage taskCorrectChoiceImage = TaskCorrectChoiceImageFactory.Create();
+        TaskCorrectChoiceImage taskCorrectChoiceImage = taskCorrectChoiceImageFactory.Create();
         taskCorrectChoiceImage.transform.SetParent(responsePanel, false);
         taskCorrectChoiceImage.CreateSet(set);
 
@@ -448,14 +446,14 @@ public class TaskManager : MonoBehaviour
             return;
         }
 
-        ScenarioActivityInteractiveImage ScenarioActivityInteractiveImage = scenarioActivityInteractiveImageFactory.Create();
-        ScenarioActivityInteractiveImage.transform.SetParent(responsePanel, false);
+        ScenarioActivityInteractiveImage scenarioActivityInteractiveImage = scenarioActivityInteractiveImageFactory.Create();
+        scenarioActivityInteractiveImage.transform.SetParent(responsePanel, false);
         // This activity takes its set through Init before CreateSet, which is called with no
         // arguments. That order must be kept.
-        ScenarioActivityInteractiveImage.Init(set);
-        ScenarioActivityInteractiveImage.CreateSet();
+        scenarioActivityInteractiveImage.Init(set);
+        scenarioActivityInteractiveImage.CreateSet();
 
-        currentActivity = ScenarioActivityInteractiveImage;
+        currentActivity = scenarioActivityInteractiveImage;
         currentTaskType = TaskType.InteractiveImage;
     }
 

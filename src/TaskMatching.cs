@@ -54,8 +54,6 @@ public class TaskMatching : ScenarioActivityAny
         var leftItems = ReturnLeftItems();
         var rightItems = ReturnRightItems();
 
-        var txt = playButton.GetComponentInChildren<TextMeshProUGUI>();
-
         // Expects left ids to be 0, 1, 2… with no duplicates, because SingleOrDefault throws when
         // two items share an id.
         int index = 0;
@@ -168,7 +166,7 @@ public class TaskMatching : ScenarioActivityAny
         matchingItemB.matchedId = matchingItemA.info.id;
     }
 
-    public void ShowMathingLines(bool enable)
+    public void ShowMatchingLines(bool enable)
     {
         items.ForEach(i => { i.matchingHandler.ShowLine(enable); });    
     }
