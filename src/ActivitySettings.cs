@@ -50,9 +50,9 @@ public class MultipleChoiceSettings : ActivitySettingsAny
 	/// Returns the first set whose description matches, or null if none does; the same applies to
 	/// every ReturnSetByDescription below.
 	/// </summary>
-	public MultipleChoiceSet ReturnSetByDescription(string decription)
+	public MultipleChoiceSet ReturnSetByDescription(string description)
 	{
-		return multipleChoiceSets.FirstOrDefault(set => set.description == decription);
+		return multipleChoiceSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -61,9 +61,9 @@ public class CorrectChoiceSettings : ActivitySettingsAny
 {
 	public List<CorrectChoiceSet> correctChoiceSets = new List<CorrectChoiceSet>();
 
-	public CorrectChoiceSet ReturnSetByDescription(string decription)
+	public CorrectChoiceSet ReturnSetByDescription(string description)
 	{
-		return correctChoiceSets.FirstOrDefault(set => set.description == decription);
+		return correctChoiceSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -83,9 +83,9 @@ public class SortingOrderSettings : ActivitySettingsAny
 {
 	public List<SortingOrderSet> sortingOrderSets = new List<SortingOrderSet>();
 
-	public SortingOrderSet ReturnSetByDescription(string decription)
+	public SortingOrderSet ReturnSetByDescription(string description)
 	{
-		return sortingOrderSets.FirstOrDefault(set => set.description == decription);
+		return sortingOrderSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -94,9 +94,9 @@ public class MatchingSettings : ActivitySettingsAny
 {
 	public List<MatchingSet> matchingSets = new List<MatchingSet>();
 
-	public MatchingSet ReturnSetByDescription(string decription)
+	public MatchingSet ReturnSetByDescription(string description)
 	{
-		return matchingSets.FirstOrDefault(set => set.description == decription);
+		return matchingSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -105,9 +105,9 @@ public class DownloadSettings : ActivitySettingsAny
 {
 	public List<DownloadSet> downloadSets = new List<DownloadSet>();
 
-	public DownloadSet ReturnSetByDescription(string decription)
+	public DownloadSet ReturnSetByDescription(string description)
 	{
-		return downloadSets.FirstOrDefault(set => set.description == decription);
+		return downloadSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -116,9 +116,9 @@ public class TrueFalseSettings : ActivitySettingsAny
 {
 	public List<TrueFalseSet> trueFalseSets = new List<TrueFalseSet>();
 
-	public TrueFalseSet ReturnSetByDescription(string decription)
+	public TrueFalseSet ReturnSetByDescription(string description)
 	{
-		return trueFalseSets.FirstOrDefault(set => set.description == decription);
+		return trueFalseSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -127,9 +127,9 @@ public class CorrectChoiceImageSettings : ActivitySettingsAny
 {
 	public List<CorrectChoiceImageSet> correctChoiceSets = new List<CorrectChoiceImageSet>();
 
-	public CorrectChoiceImageSet ReturnSetByDescription(string decription)
+	public CorrectChoiceImageSet ReturnSetByDescription(string description)
 	{
-		return correctChoiceSets.FirstOrDefault(set => set.description == decription);
+		return correctChoiceSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -161,9 +161,9 @@ public class MultipleChoiceReadingSettings : ActivitySettingsAny
 
 	public List<MultipleChoiceReadingSet> multipleChoiceReadingSet = new List<MultipleChoiceReadingSet>();
 
-	public MultipleChoiceReadingSet ReturnSetByDescription(string decription)
+	public MultipleChoiceReadingSet ReturnSetByDescription(string description)
 	{
-		return multipleChoiceReadingSet.FirstOrDefault(set => set.description == decription);
+		return multipleChoiceReadingSet.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -173,9 +173,9 @@ public class FillGapSettings : ActivitySettingsAny
 	public GameObject plainTextPrefab;
 	public List<FillGapSet> fillGapSet = new List<FillGapSet>();
 
-	public FillGapSet ReturnSetByDescription(string decription)
+	public FillGapSet ReturnSetByDescription(string description)
 	{
-		return fillGapSet.FirstOrDefault(set => set.description == decription);
+		return fillGapSet.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -184,9 +184,9 @@ public class SlidingPuzzleSettings : ActivitySettingsAny
 {
 	public List<SlidingPuzzleSet> slidingPuzzleSet = new List<SlidingPuzzleSet>();
 
-	public SlidingPuzzleSet ReturnSetByDescription(string decription)
+	public SlidingPuzzleSet ReturnSetByDescription(string description)
 	{
-		return slidingPuzzleSet.FirstOrDefault(set => set.description == decription);
+		return slidingPuzzleSet.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -201,9 +201,9 @@ public class BombDefuseSettings : ActivitySettingsAny
 
 	public List<BombDefuseSet> bombDefuseSets = new List<BombDefuseSet>();
 
-	public BombDefuseSet ReturnSetByDescription(string decription)
+	public BombDefuseSet ReturnSetByDescription(string description)
 	{
-		return bombDefuseSets.FirstOrDefault(set => set.description == decription);
+		return bombDefuseSets.FirstOrDefault(set => set.description == description);
 	}
 }
 
@@ -215,9 +215,9 @@ public class JigsawPuzzleSettings : ActivitySettingsAny
 	public List<JigsawPuzzleSet> jigsawPuzzleSet = new List<JigsawPuzzleSet>();
 
 
-	public JigsawPuzzleSet ReturnSetByDescription(string decription)
+	public JigsawPuzzleSet ReturnSetByDescription(string description)
 	{
-		return jigsawPuzzleSet.FirstOrDefault(set => set.description == decription);
+		return jigsawPuzzleSet.FirstOrDefault(set => set.description == description);
 	}
 }
 

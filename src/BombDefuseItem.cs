@@ -105,19 +105,19 @@ public class BombDefuseItem : ActivityItem {
 		}
 	}
 
-	void InitText(BombDefuseColumn bombDefuseMatchingColumn ,TaskBombDefuse taskBombDefuse, string txt, Side side)
+	void InitText(BombDefuseColumn bombDefuseColumn ,TaskBombDefuse taskBombDefuse, string txt, Side side)
 	{
-		button.interactable = bombDefuseMatchingColumn.settings.interactable;
+		button.interactable = bombDefuseColumn.settings.interactable;
 		originalText = txt;
 		UpdateText();
 		bombDefuseMatchingHandler.Init(taskBombDefuse.transform, taskBombDefuse, side,  button.interactable);
 	}
 
-	void InitImage(BombDefuseColumn bombDefuseItemColumn, TaskBombDefuse TaskBombDefuse, Sprite sprite, Side side)
+	void InitImage(BombDefuseColumn bombDefuseColumn, TaskBombDefuse taskBombDefuse, Sprite sprite, Side side)
 	{
-		itemImage.raycastTarget = bombDefuseItemColumn.settings.interactable;
+		itemImage.raycastTarget = bombDefuseColumn.settings.interactable;
 		UpdateSprite(sprite);
-		bombDefuseMatchingHandler.Init(TaskBombDefuse.transform, TaskBombDefuse, side, itemImage.raycastTarget);
+		bombDefuseMatchingHandler.Init(taskBombDefuse.transform, taskBombDefuse, side, itemImage.raycastTarget);
 	}
 
 	StemType CheckMatchType(string txt, Sprite sprite)

@@ -19,12 +19,12 @@ public class CorrectChoiceImageItem : ActivityItem
 	private string startString;
 	private string separatorString;
 
-	private TaskCorrectChoiceImage TaskCorrectChoiceImage;
+	private TaskCorrectChoiceImage taskCorrectChoiceImage;
 
-	public void Init(Info info, TaskCorrectChoiceImage TaskCorrectChoiceImage, string startString, string separatorString)
+	public void Init(Info info, TaskCorrectChoiceImage taskCorrectChoiceImage, string startString, string separatorString)
 	{
-		base.Init(info, TaskCorrectChoiceImage);
-		this.TaskCorrectChoiceImage = TaskCorrectChoiceImage;
+		base.Init(info, taskCorrectChoiceImage);
+		this.taskCorrectChoiceImage = taskCorrectChoiceImage;
 		this.startString = startString;
 		this.separatorString = separatorString;
 		isCorrect = info.isCorrect;
@@ -43,7 +43,7 @@ public class CorrectChoiceImageItem : ActivityItem
 		{
 			// With startString "A" and separator ") ", the third sibling, index 2, is shown as
 			// bold "C) " followed by its text.
-			char c = Convert.ToChar(startString[0]);
+			char c = startString[0];
 			itemText.text = "<b>" + ((char)(c + transform.GetSiblingIndex())).ToString() + separatorString + "</b>" + txt;
 		}
 		else
@@ -62,7 +62,7 @@ public class CorrectChoiceImageItem : ActivityItem
 
 	public void ItemClick()
 	{
-		TaskCorrectChoiceImage.PlayClickSound();
+		taskCorrectChoiceImage.PlayClickSound();
 	}
 
 	public class Factory : Factory<CorrectChoiceImageItem>

@@ -14,7 +14,7 @@ public class FillGapItem : ActivityItem
 	public TextMeshProUGUI backgroundText;
 
 	[HideInInspector]
-	public Info itemInfos;
+	public Info itemInfo;
 
 	private int caretPosition;
 	private TaskFillGap taskFillGap;
@@ -23,8 +23,7 @@ public class FillGapItem : ActivityItem
 	{
 		base.Init(info, taskFillGap);
 		this.taskFillGap = taskFillGap;
-		itemInfos = info;
-		itemInfos.answerText = info.answerText;
+		itemInfo = info;
 		UpdateText(info.answerText);
 		UpdateCharacterLimit(info.answerText);
 		textMeshInputField.caretPosition = 0;

@@ -142,10 +142,10 @@ public class MatchingItem : ActivityItem
             return;
         }
         // Convert.ToChar(string) needs exactly one character and throws FormatException otherwise.
-        var asciiA = System.Convert.ToChar(startString);
+        var asciiStart = System.Convert.ToChar(startString);
         // The letter advances with the sibling index, e.g. startString "A", index 2, separator ")"
         // gives "<b>C)</b>" before the text. Reordering therefore needs UpdateText again.
-        itemText.text = "<b>" + (char)(asciiA + transform.GetSiblingIndex()) + separatorString + "</b>" + originalText; 
+        itemText.text = "<b>" + (char)(asciiStart + transform.GetSiblingIndex()) + separatorString + "</b>" + originalText; 
     }
 
     public void UpdateSprite(Sprite sprite)

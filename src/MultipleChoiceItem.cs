@@ -53,7 +53,7 @@ public class MultipleChoiceItem : ActivityItem
         // With an empty startString the text is left as it is.
         if (!string.IsNullOrEmpty(startString))
         {
-            var asciiStart = System.Convert.ToChar(startString[0]);
+            var asciiStart = startString[0];
             // The label replaces the whole text, e.g. startString "a" at sibling index 1 with
             // separator "." gives "<b>b.</b>".
             itemText.text = "<b>" + (char)(asciiStart + transform.GetSiblingIndex()) + separatorString + "</b>"; 

@@ -66,7 +66,7 @@ public class MultipleChoiceReadingSubItem : ActivityItem
 		// The label is built by shifting the order character by the sibling index. For example,
 		// "a" with separator ")" gives "a)", "b)" and "c)" for indices 0, 1 and 2. This only works
 		// if the option is already parented before Init runs.
-		textMeshProUGUI.text = ((char)(orderChar + transform.GetSiblingIndex()) + separatorString).ToString();
+		textMeshProUGUI.text = (char)(orderChar + transform.GetSiblingIndex()) + separatorString;
 	}
 
 	public void UpdateText(TextMeshProUGUI textMeshProUGUI, string txt)

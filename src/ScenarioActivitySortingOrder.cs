@@ -44,9 +44,9 @@ public class ScenarioActivitySortingOrder : ScenarioActivityAny
 
         stemType = UpdateStem(sortingOrderSet.stemText, sortingOrderSet.stemImage);
 
-        foreach (SortingOrderItem.Info item in sortingOrderSet.items)
+        foreach (SortingOrderItem.Info itemInfo in sortingOrderSet.items)
         {
-            CreateItem(item);
+            CreateItem(itemInfo);
         }
 
         // Forces the layout to rebuild now, so the new items have their positions before the first

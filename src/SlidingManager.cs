@@ -113,14 +113,14 @@ public class SlidingManager : MonoBehaviour
 
 	public void PartClicked(SlidingHandler slidingHandler)
 	{
-		int counter = slidingHandler.transform.GetSiblingIndex();
+		int clickedIndex = slidingHandler.transform.GetSiblingIndex();
 
 		// While a swap is still moving, the hidden tile's index is not yet its new one.
-		if (!hiddenPart.moving && PartCanMove(counter))
+		if (!hiddenPart.moving && PartCanMove(clickedIndex))
 		{
 			if (taskSlidingPuzzle.scenarioManager.debugON)
 			{
-				Debug.Log(counter + " can move to " + hiddenPart.transform.GetSiblingIndex());
+				Debug.Log(clickedIndex + " can move to " + hiddenPart.transform.GetSiblingIndex());
 			}
 
 			// The clicked tile and the hidden tile swap places. Each one takes the other's
@@ -135,7 +135,7 @@ public class SlidingManager : MonoBehaviour
 		{
 			if (taskSlidingPuzzle.scenarioManager.debugON)
 			{
-				Debug.Log(counter + " canNOT move");
+				Debug.Log(clickedIndex + " canNOT move");
 			}
 		}
 	}
@@ -152,8 +152,8 @@ public class SlidingManager : MonoBehaviour
 		// The column count is taken from the grid's constraint count, so the grid must use a fixed
 		// column count. For example, with 3 columns, index 4 is at row 1, column 1, and its
 		// neighbours are 3, 5, 1 and 7.
-		int tileCount = gridLayoutGroup.constraintCount;
-		int[] partCoordinates = new int[] { partIndex / tileCount, partIndex % tileCount };
+		int columns = gridLayoutGroup.constraintCount;
+		int[] partCoordinates = new int[] { partIndex / columns, partIndex % columns };
 
 		// The left and right checks stop a tile at a row edge from counting a tile on the
 		// neighbouring row as its neighbour.
@@ -162,19 +162,19 @@ public class SlidingManager : MonoBehaviour
 			neighbourParts.Add(partIndex - 1);
 		}
 
-		if (partCoordinates[1] < tileCount - 1)
+		if (partCoordinates[1] < columns - 1)
 		{
 			neighbourParts.Add(partIndex + 1);
 		}
 
-		if (PartExist(partIndex - tileCount))
+		if (PartExist(partIndex - columns))
 		{
-			neighbourParts.Add(partIndex - tileCount);
+			neighbourParts.Add(partIndex - columns);
 		}
 
-		if (PartExist(partIndex + tileCount))
+		if (PartExist(partIndex + columns))
 		{
-			neighbourParts.Add(partIndex + tileCount);
+			neighbourParts.Add(partIndex + columns);
 		}
 
 		return neighbourParts;

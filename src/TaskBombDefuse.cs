@@ -89,7 +89,7 @@ public class TaskBombDefuse : ScenarioActivityAny
 		currentBombDefuseItem = (BombDefuseItem)activityItem;
 	}
 
-	public void PointerEnterItem(BombDefuseItem matchingItem)
+	public void PointerEnterItem(BombDefuseItem bombDefuseItem)
 	{
 		if (currentBombDefuseItem == null)
 		{
@@ -97,9 +97,9 @@ public class TaskBombDefuse : ScenarioActivityAny
 		}
 		// Only items on opposite sides get matched; pointing at the same item or at an item on the
 		// same side does nothing.
-		if (currentBombDefuseItem != matchingItem && currentBombDefuseItem.side != matchingItem.side)
+		if (currentBombDefuseItem != bombDefuseItem && currentBombDefuseItem.side != bombDefuseItem.side)
 		{
-			MatchItems(currentBombDefuseItem, matchingItem);
+			MatchItems(currentBombDefuseItem, bombDefuseItem);
 		}
 		SetContinueButton(true);
 	}

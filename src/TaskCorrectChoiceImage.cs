@@ -16,7 +16,7 @@ public class TaskCorrectChoiceImage : ScenarioActivityAny
 
 	private StemType stemType;
 
-	private CorrectChoiceImageItem.Factory correctChoiceItemFactory;
+	private CorrectChoiceImageItem.Factory correctChoiceImageItemFactory;
 
 	private List<CorrectChoiceImageItem> items = new List<CorrectChoiceImageItem>();
 	private Settings settings = new Settings();
@@ -24,7 +24,7 @@ public class TaskCorrectChoiceImage : ScenarioActivityAny
 	[Inject]
 	public void Construct(CorrectChoiceImageItem.Factory correctChoiceImageItemFactory)
 	{
-		this.correctChoiceItemFactory = correctChoiceImageItemFactory;
+		this.correctChoiceImageItemFactory = correctChoiceImageItemFactory;
 	}
 
 	void Awake()
@@ -104,7 +104,7 @@ public class TaskCorrectChoiceImage : ScenarioActivityAny
 
 	void CreateItem(CorrectChoiceImageItem.Info itemInfo)
 	{
-		CorrectChoiceImageItem item = correctChoiceItemFactory.Create();
+		CorrectChoiceImageItem item = correctChoiceImageItemFactory.Create();
 		item.transform.SetParent(itemParent.transform, false);
 		item.Init(itemInfo, this, settings.correctChoiceImageSet.startString, settings.correctChoiceImageSet.separatorString);
 		items.Add(item);

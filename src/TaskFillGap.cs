@@ -172,7 +172,7 @@ public class TaskFillGap : ScenarioActivityAny
 	/// </summary>
 	public void CheckCorrectAnswer()
 	{
-		bool correct = items.TrueForAll(item => string.Equals(item.textMeshInputField.text, item.itemInfos.answerText, StringComparison.OrdinalIgnoreCase));
+		bool correct = items.TrueForAll(item => string.Equals(item.textMeshInputField.text, item.itemInfo.answerText, StringComparison.OrdinalIgnoreCase));
 
 		if (scenarioManager.debugON)
 		{

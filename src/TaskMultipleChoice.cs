@@ -80,17 +80,17 @@ public class TaskMultipleChoice : ScenarioActivityAny
 
     private List<int> GetSelectedAnswersIndexes(List<MultipleChoiceItem> list)
     {
-        var trueList = new List<int>();
+        var selectedIndexes = new List<int>();
 
         for (int i = 0; i < list.Count; i++)
         {
             if (list[i].toggle.isOn)
             {
-                trueList.Add(i);
+                selectedIndexes.Add(i);
             }
         }
 
-        return trueList;
+        return selectedIndexes;
     }
 
     //When pressed

@@ -42,9 +42,9 @@ public class TaskTrueFalse : ScenarioActivityAny
         stemType = UpdateStem(trueFalseSet.stemText, trueFalseSet.stemImage);
 
         //foreach answer in set
-        foreach (TrueFalseItem.Info item in trueFalseSet.items)
+        foreach (TrueFalseItem.Info itemInfo in trueFalseSet.items)
         {
-            CreateItem(item);
+            CreateItem(itemInfo);
         }
 
         Canvas.ForceUpdateCanvases();
